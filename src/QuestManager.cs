@@ -294,9 +294,8 @@ public class QuestManager : MonoBehaviour
 	public void setQuestCount ()
 	{
 
-		// The list is shared, not copied, so kills remove names from questInfo itself. When the
-		// cycle wraps back to a quest, it finds entries already removed and a smaller count.
-		List<String> currentQuests = questInfo [ExperienceManager.currentQuest];
+		// A copy, so kills remove names from it and questInfo stays whole for the next cycle.
+		List<String> currentQuests = new List<string> (questInfo [ExperienceManager.currentQuest]);
 			Constants.currentQuestCount = currentQuests.Count;
 			selectedQuest = currentQuests;
 	}

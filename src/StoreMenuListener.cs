@@ -76,10 +76,12 @@ using UnityEngine.UI;
 		
 	}
 	/// <summary>
-	/// The coins argument is not used; the label always shows UserPrefs.totalCoins.
+	/// Adds the bought coins to UserPrefs.totalCoins, saves, and shows the new total.
 	/// </summary>
 	public void UpdateCoins(int coins)
 	{
+		UserPrefs.totalCoins += coins;
+		UserPrefs.Save ();
 		GameObject.FindWithTag ("lbl_CoinsStoreMenu").GetComponent<Text> ().text = UserPrefs.totalCoins.ToString ();
 		Debug.Log("enter in purchase updated ");
 	}

@@ -2,7 +2,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using com.P31.P31RestKit;
 using PreviewLabs;
 
 public class Type1NPCAnimalController : MonoBehaviour
@@ -521,6 +520,7 @@ public class Type1NPCAnimalController : MonoBehaviour
 			Invoke("hideEatBar", 10f);
 		}
 	}
+	void hideEatBar() { eatButtonPanel.alpha = 0; eatButtonPanel.interactable = false; eatButtonPanel.blocksRaycasts = false; }
 	#endregion
 
 	#region Exposed Functions

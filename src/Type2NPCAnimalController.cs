@@ -489,6 +489,7 @@ public class Type2NPCAnimalController : MonoBehaviour
 			Invoke("hideEatBar",10.0f);
 		}	
 	}
+	private void hideEatBar() { eatButtonPanel.alpha = 0f; eatButtonPanel.interactable = false; eatButtonPanel.blocksRaycasts = false; }
 
 	public	bool getDeathStatus()
 	{

@@ -294,15 +294,14 @@ public class Type3NPCAnimalController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every call pays 25 coins, but the quest is only updated on the first death.
+	/// The 25 coins and the quest update come only on the first death.
 	/// </summary>
 	void death() {
-		string textShow;
-		textShow = "+" + 25.ToString() + "$";
-		hud.SetExtraScore (textShow);
-		UserPrefs.totalCoins = UserPrefs.totalCoins + 25;
-
 		if(isDead == false) {
+			string textShow;
+			textShow = "+" + 25.ToString() + "$";
+			hud.SetExtraScore (textShow);
+			UserPrefs.totalCoins = UserPrefs.totalCoins + 25;
 			QuestManager questManager = GameObject.FindWithTag("Manager").GetComponent <QuestManager>();
 			questManager.updateQuest(animalObject.name);
 		}
@@ -328,6 +327,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			Invoke ("hideEatBar", 10.0f);
 		}
 	}
+	void hideEatBar () { eatButtonPanel.alpha = 0; eatButtonPanel.interactable = false; eatButtonPanel.blocksRaycasts = false; }
 
 	public bool getDeathStatus ()
 	{

@@ -1,0 +1,138 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start: does the engine's part. Loads the level, then reads commands, one a line, from
+/// standard input or the file given as argument, and answers each.
+/// </summary>
+public static class Program {
+
+	static int logShown;
+
+	public static void Main (string[] args) {
+		TextReader input = args.Length > 0 ? new StreamReader (args [0]) : Console.In;
+		Level.Start ();
+		Console.WriteLine ("Level " + Level.Name + " loaded. Commands: tick S, touch X Y, release, send OBJECT METHOD [ARG], show");
+		string line;
+		while ((line = input.ReadLine ()) != null) {
+			if (line.Trim ().Length > 0) {
+				Console.WriteLine (Run (line));
+			}
+		}
+	}
+
+	/// <summary>Carries out one command and returns its answer.</summary>
+	public static string Run (string line) {
+		string[] words = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
+		float x, y;
+		switch (words [0]) {
+		case "tick":
+			if (words.Length == 2 && float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && x >= 0) {
+				Engine.Run (x);
+				return "ok, time " + Time.time.ToString ("0.00", CultureInfo.InvariantCulture);
+			}
+			return "error: tick takes seconds";
+		case "touch":
+			if (words.Length == 3 && float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+				&& float.TryParse (words [2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+				Engine.Touch (x, y);
+				Engine.Step ();
+				return "ok";
+			}
+			return "error: touch takes X Y";
+		case "release":
+			Engine.Release ();
+			Engine.Step ();
+			return "ok";
+		case "send":
+			return words.Length == 3 || words.Length == 4 ? Send (words [1], words [2], words.Length == 4 ? words [3] : null) : "error: send takes OBJECT METHOD [ARG]";
+		case "show":
+			return Show ();
+		}
+		return "error: unknown command " + words [0];
+	}
+
+	static GameObject Active (string name) {
+		return Engine.SceneObjects.FirstOrDefault (o => o.activeInHierarchy && o.name == name);
+	}
+
+	static string Send (string objectName, string method, string arg) {
+		GameObject target = Active (objectName);
+		if (target == null) {
+			return "error: no active object " + objectName;
+		}
+		if (arg == null) {
+			target.SendMessage (method);
+			return "ok";
+		}
+		// The argument takes the type of the receiving method's parameter, as the editor's event wiring does.
+		Type type = typeof (PlayerController).Assembly.GetTypes ()
+			.Where (t => typeof (MonoBehaviour).IsAssignableFrom (t) && target.GetComponent (t) != null)
+			.Select (t => t.GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			.Where (m => m != null && m.GetParameters ().Length == 1)
+			.Select (m => m.GetParameters () [0].ParameterType).FirstOrDefault () ?? typeof (string);
+		object value;
+		if (type == typeof (GameObject)) {
+			value = Active (arg);
+			if (value == null) {
+				return "error: no active object " + arg;
+			}
+		} else {
+			try {
+				value = Convert.ChangeType (arg, type, CultureInfo.InvariantCulture);
+			} catch (Exception) {
+				return "error: " + method + " takes a " + type.Name;
+			}
+		}
+		target.SendMessage (method, value);
+		return "ok";
+	}
+
+	/// <summary>What the screen shows, a line an element, then the log lines since the last show.</summary>
+	public static string Show () {
+		var lines = new System.Collections.Generic.List<string> ();
+		var live = Engine.SceneObjects.Where (o => o.activeInHierarchy).ToList ();
+		lines.Add ("time " + F (Time.time));
+		foreach (GameObject o in live) {
+			Text text = o.GetComponent<Text> ();
+			if (text != null && !string.IsNullOrEmpty (text.text)) {
+				lines.Add ("text  " + o.name + ": " + text.text.Replace ("\n", " / "));
+			}
+			CanvasGroup group = o.GetComponent<CanvasGroup> ();
+			if (group != null) {
+				lines.Add ("panel " + o.name + " alpha " + F (group.alpha));
+			}
+			Image image = o.GetComponent<Image> ();
+			if (image != null) {
+				lines.Add ("image " + o.name + (image.sprite != null ? " sprite " + image.sprite.name : "") + " fill " + F (image.fillAmount));
+			}
+			if (o.name.StartsWith ("btn_") || o.name.EndsWith ("Btn") || o.name == "removAds") {
+				lines.Add ("button " + o.name);
+			}
+			if (o.GetComponent<DestroyQuestDetailPanel> () != null) {
+				lines.Add ("panel " + o.name + (o.GetComponent<Animator> ().GetBool ("goHide") ? " hidden" : " shown"));
+			}
+			Slider slider = o.GetComponent<Slider> ();
+			if (slider != null) {
+				lines.Add ("bar   " + o.transform.parent.name + " health " + F (slider.value));
+			}
+			if (o.tag == "Player" || o.tag.EndsWith ("Animal") || o.tag == "CivilianAttack" || o.tag.StartsWith ("SupportPlayer")) {
+				Vector3 p = o.transform.position;
+				lines.Add ("where " + o.name + " (" + F (p.x) + ", " + F (p.z) + ") facing " + F (o.transform.eulerAngles.y));
+			}
+		}
+		lines.Add ("radar " + string.Join (", ", Engine.Draws.Select (d => d.Value.name + " at (" + F (d.Key.x) + ", " + F (d.Key.y) + ")")));
+		lines.AddRange (Engine.Log.Skip (logShown).Select (l => "log   " + l));
+		logShown = Engine.Log.Count;
+		return string.Join (Environment.NewLine, lines);
+	}
+
+	static string F (float value) {
+		return value.ToString ("0.##", CultureInfo.InvariantCulture);
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// On the attack buff effect: the buff is on while this lives, 20 s from the last pickup.
+/// </summary>
+public class AttackBuffEffectController : MonoBehaviour {
+
+	private float timeStamp;
+
+	void Start () {
+		Variables.isAttackBuff = true;
+		timeStamp = Time.time;
+	}
+
+	void Update () {
+		if (Time.time > timeStamp + 20) {
+			Variables.isAttackBuff = false;
+			Destroy (gameObject);
+		}
+	}
+
+	// Also when the level is unloaded, so a reload does not start with the buff on and no effect.
+	void OnDestroy () {
+		Variables.isAttackBuff = false;
+	}
+
+	public void resetAttackBuffTimer () {
+		timeStamp = Time.time;
+	}
+}
