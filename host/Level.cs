@@ -182,7 +182,7 @@ public static class Level {
 			Label (label, hud, "");
 		}
 		foreach (string kind in new[] { "Eat", "Dig", "Drink" }) {
-			Bar (kind + "Bar", Tagged (Child (kind + "Panel", hud), kind + "ButtonPanel"), kind + "ProgressBar").transform.parent.gameObject.AddComponent<CanvasGroup> ();
+			Bar (kind + "Bar", Tagged (Child (kind + "Panel", hud), kind + "ButtonPanel"), kind + "ProgressBar").transform.parent.gameObject.AddComponent<CanvasGroup> ().alpha = 0;
 		}
 
 		GameObject panel = Tagged (Child ("QuestPanel", hud), "QuestPanel");
