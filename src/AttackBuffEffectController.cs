@@ -14,12 +14,11 @@ public class AttackBuffEffectController : MonoBehaviour {
 
 	void Update () {
 		if (Time.time > timeStamp + 20) {
-			Variables.isAttackBuff = false;
 			Destroy (gameObject);
 		}
 	}
 
-	// Also when the level is unloaded, so a reload does not start with the buff on and no effect.
+	// The buff ends with the effect, on its timer or when the level is unloaded.
 	void OnDestroy () {
 		Variables.isAttackBuff = false;
 	}

@@ -88,6 +88,7 @@ using UnityEngine.UI;
 	public void Removeads()
 	{
 				UserPrefs.isIgnoreAds = true;
+				UserPrefs.Save ();
 				
 		}
 	

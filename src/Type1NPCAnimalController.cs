@@ -520,7 +520,14 @@ public class Type1NPCAnimalController : MonoBehaviour
 			Invoke("hideEatBar", 10f);
 		}
 	}
-	void hideEatBar() { eatButtonPanel.alpha = 0; eatButtonPanel.interactable = false; eatButtonPanel.blocksRaycasts = false; }
+
+	//Hide the eating prompt again
+	void hideEatBar()
+	{
+		eatButtonPanel.alpha = 0;
+		eatButtonPanel.interactable = false;
+		eatButtonPanel.blocksRaycasts = false;
+	}
 	#endregion
 
 	#region Exposed Functions

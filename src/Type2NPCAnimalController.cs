@@ -489,7 +489,13 @@ public class Type2NPCAnimalController : MonoBehaviour
 			Invoke("hideEatBar",10.0f);
 		}	
 	}
-	private void hideEatBar() { eatButtonPanel.alpha = 0f; eatButtonPanel.interactable = false; eatButtonPanel.blocksRaycasts = false; }
+
+	private void hideEatBar()
+	{
+		eatButtonPanel.alpha = 0f;
+		eatButtonPanel.interactable = false;
+		eatButtonPanel.blocksRaycasts = false;
+	}
 
 	public	bool getDeathStatus()
 	{

@@ -327,7 +327,12 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			Invoke ("hideEatBar", 10.0f);
 		}
 	}
-	void hideEatBar () { eatButtonPanel.alpha = 0; eatButtonPanel.interactable = false; eatButtonPanel.blocksRaycasts = false; }
+
+	void hideEatBar () {
+		eatButtonPanel.alpha = 0;
+		eatButtonPanel.interactable = false;
+		eatButtonPanel.blocksRaycasts = false;
+	}
 
 	public bool getDeathStatus ()
 	{
