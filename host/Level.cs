@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,8 +15,9 @@ public static class Level {
 	static string[] type1Names = { "Lion", "Bear", "Rhino", "Elephant", "Compsognathus", "Diplodocus", "Parasaurolophus", "Stegosaurus", "Tyrannosaurus", "Sabertooth" };
 	static string[] type2Names = { "Fox", "Wolf", "Cow", "Civilian01_StickAttack", "Civilian02_StickAttack", "Woman_StickAttack" };
 	static string[] type3Names = { "Zebra", "Buffalo", "Hare", "Stag", "Sheep", "Goat", "Chicken" };
-	static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject> ();
 	static string[] civilianNames = { "Civilian01_ArrowAttack", "Civilian01_StoneAttack", "Civilian02_ArrowAttack", "Civilian02_StoneAttack", "Woman_ArrowAttack", "Woman_StoneAttack" };
+	static string[] allNames = type1Names.Concat (type2Names).Concat (type3Names).Concat (civilianNames).ToArray ();
+	static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject> ();
 
 	/// <summary>Empties the engine, registers the level and its prefabs, and loads it.</summary>
 	public static void Start () {
@@ -65,10 +67,8 @@ public static class Level {
 		manager.AddComponent<QuestManager> ();
 		SpawnManager spawn = manager.AddComponent<SpawnManager> ();
 		foreach (var field in typeof (SpawnManager).GetFields ()) {
-			string animal = Array.Find (type1Names, n => n.Equals (field.Name, StringComparison.OrdinalIgnoreCase))
-				?? Array.Find (type2Names, n => n.Equals (field.Name, StringComparison.OrdinalIgnoreCase))
-				?? Array.Find (type3Names, n => n.Equals (field.Name, StringComparison.OrdinalIgnoreCase))
-				?? Array.Find (civilianNames, n => n.Equals (field.Name, StringComparison.OrdinalIgnoreCase));
+			// The animal fields are named after the animals, some lower case.
+			string animal = Array.Find (allNames, n => n.Equals (field.Name, StringComparison.OrdinalIgnoreCase));
 			if (animal != null) {
 				field.SetValue (spawn, AnimalPrefab (animal));
 			}
