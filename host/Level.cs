@@ -30,6 +30,15 @@ public static class Level {
 		GameObject buff = Tagged (Engine.MakePrefab (new GameObject ("AttackBuffEffect")), "AttackBuff");
 		buff.AddComponent<AttackBuffEffectController> ();
 		Engine.RegisterPrefab ("Effects/AttackBuffEffect", buff);
+		// Particle effects end through their clip's event, which DestroyPaticles turns into a removal a second later.
+		foreach (string path in new[] { "BloodSplat", "Effects/AttackSpark", "Effects/DigEffect", "Effects/WaterSplashEffect", "Effects/SleepEffect", "Effects/StealthEffect1" }) {
+			GameObject effect = Engine.MakePrefab (new GameObject (path.Substring (path.LastIndexOf ('/') + 1)));
+			Animator clip = effect.AddComponent<Animator> ();
+			clip.SetBool ("Play", true);
+			clip.AddClip ("Play", 1f, false, Event (0f, "DestroyEffect"));
+			effect.AddComponent<DestroyPaticles> ();
+			Engine.RegisterPrefab (path, effect);
+		}
 		Engine.RegisterPrefab ("uGUIMenus/StartMenu", StartMenu ());
 		Engine.RegisterPrefab ("uGUIMenus/StoreMenu", StoreMenu ());
 		Engine.RegisterPrefab ("uGUIMenus/LevelAnimalUnlock", UnlockPopup ());

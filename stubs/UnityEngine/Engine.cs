@@ -503,14 +503,6 @@ namespace UnityEngine
 			invokes.Add (new Invocation { target = target, method = m, name = methodName, due = now + Math.Max (0f, time), order = ++invokeCount });
 		}
 
-		internal static void CancelInvoke (MonoBehaviour target, string methodName) {
-			invokes.RemoveAll (i => ReferenceEquals (i.target, target) && (methodName == null || i.name == methodName));
-		}
-
-		internal static bool IsInvoking (MonoBehaviour target, string methodName) {
-			return invokes.Any (i => ReferenceEquals (i.target, target) && (methodName == null || i.name == methodName));
-		}
-
 		static void InvokePhase () {
 			List<Invocation> due = invokes.Where (i => i.due <= now + Eps).OrderBy (i => i.due).ThenBy (i => i.order).ToList ();
 			foreach (Invocation i in due) {
@@ -656,7 +648,7 @@ namespace UnityEngine
 		}
 
 		static UnityEngine.Touch MakeTouch (TouchPhase phase) {
-			return new UnityEngine.Touch { fingerId = 0, position = fingerPos, phase = phase };
+			return new UnityEngine.Touch { position = fingerPos, phase = phase };
 		}
 
 		static string DefaultDataPath () {

@@ -59,13 +59,6 @@ namespace UnityEngine
 
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
-		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) {
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f) return target;
-			return current + d / m * maxDistanceDelta;
-		}
-
 		internal static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		internal static Vector3 Cross (Vector3 a, Vector3 b) {
 			return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -230,12 +223,6 @@ namespace UnityEngine
 				(float)(wa * a.z + wb * b.z), (float)(wa * a.w + wb * b.w)));
 		}
 
-		// The angle in degrees between two rotations.
-		public static float Angle (Quaternion a, Quaternion b) {
-			float dot = Math.Min (Math.Abs (Dot (a, b)), 1f);
-			return dot > 1f - 1e-6f ? 0f : (float)(Math.Acos (dot) * 2 * 180.0 / Math.PI);
-		}
-
 		public static bool operator == (Quaternion a, Quaternion b) { return Dot (a, b) > 1f - 1e-6f; }
 		public static bool operator != (Quaternion a, Quaternion b) { return !(a == b); }
 		public override bool Equals (object other) {
@@ -259,18 +246,10 @@ namespace UnityEngine
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
-		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
 
 		public static float Clamp (float value, float min, float max) {
-			if (value < min) return min;
-			if (value > max) return max;
-			return value;
-		}
-		public static int Clamp (int value, int min, int max) {
 			if (value < min) return min;
 			if (value > max) return max;
 			return value;

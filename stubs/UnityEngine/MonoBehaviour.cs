@@ -12,14 +12,6 @@ namespace UnityEngine
 		// Calls the method of that name (public or private, no parameters) after `time` seconds.
 		public void Invoke (string methodName, float time) { Engine.Invoke (this, methodName, time); }
 
-		public void CancelInvoke () { Engine.CancelInvoke (this, null); }
-
-		public void CancelInvoke (string methodName) { Engine.CancelInvoke (this, methodName); }
-
-		public bool IsInvoking () { return Engine.IsInvoking (this, null); }
-
-		public bool IsInvoking (string methodName) { return Engine.IsInvoking (this, methodName); }
-
 		// Runs the routine up to its first yield now; stopped when the object is deactivated.
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
 	}

@@ -75,7 +75,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
 		// Kept as set; nothing integrates it.
 		public Vector3 velocity;
 		// Forces are recorded only.

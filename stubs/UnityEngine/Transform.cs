@@ -48,8 +48,6 @@ namespace UnityEngine
 			set { SetParent (value, true); }
 		}
 
-		public void SetParent (Transform newParent) { SetParent (newParent, true); }
-
 		// A child of an asset (prefab) becomes part of that asset.
 		public void SetParent (Transform newParent, bool worldPositionStays) {
 			for (Transform t = newParent; !ReferenceEquals (t, null); t = t.parentRef)
@@ -69,10 +67,6 @@ namespace UnityEngine
 			if (!ReferenceEquals (newParent, null) && newParent.gameObjectRef.isAsset && !gameObjectRef.isAsset)
 				Engine.MakeAsset (gameObjectRef);
 		}
-
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild (int index) { return children[index]; }
 
 		// Rotates by Euler angles in its own space.
 		public void Rotate (float xAngle, float yAngle, float zAngle) {

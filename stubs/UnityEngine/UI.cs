@@ -34,22 +34,12 @@ namespace UnityEngine.UI
 
 	public class Slider : Behaviour
 	{
-		float min = 0f, max = 1f, current = 0f;
+		float current = 0f;
 
-		public float minValue {
-			get { return min; }
-			set { min = value; current = Mathf.Clamp (current, min, max); }
-		}
-
-		public float maxValue {
-			get { return max; }
-			set { max = value; current = Mathf.Clamp (current, min, max); }
-		}
-
-		// Kept within minValue..maxValue.
+		// Kept within 0..1, the slider's default range.
 		public float value {
 			get { return current; }
-			set { current = Mathf.Clamp (value, min, max); }
+			set { current = Mathf.Clamp01 (value); }
 		}
 	}
 }
