@@ -46,6 +46,13 @@ public class QuestTests {
 	}
 
 	[Fact]
+	public void AKillCountsWhenItsNameIsPartOfAQuestEntry () {
+		Play.Start ();
+		Quests ().updateQuest ("Shee(Clone)");
+		Assert.Equal (1, ExperienceManager.currentQuest);
+	}
+
+	[Fact]
 	public void TwoTargetQuestShowsEachTargetAndItsCount () {
 		Play.Start ();
 		PreviewLabs.PlayerPrefs.SetInt ("currentQuest", 6);
