@@ -20,7 +20,6 @@ public class EventHandler : MonoBehaviour {
 		isRun = false;
 		lbl_ExtraXP.text = "";
 		lbl_ExtraScore.text = "";
-		lbl_Coins.text = UserPrefs.totalCoins.ToString ();
 		lbl_XP.text = PreviewLabs.PlayerPrefs.GetInt ("currentExp").ToString ();
 	}
 
@@ -80,6 +79,5 @@ public class EventHandler : MonoBehaviour {
 	public void SetExtraScore (string text) {
 		lbl_ExtraScore.text = text;
 		extraScoreTime = Time.time;
-		lbl_Coins.text = UserPrefs.totalCoins.ToString ();
 	}
 }
