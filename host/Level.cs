@@ -73,7 +73,15 @@ public static class Level {
 		manager.AddComponent<AdsManager> ();
 		manager.AddComponent<GAManager> ();
 		manager.AddComponent<Test> ();
-		manager.AddComponent<QuestManager> ();
+		QuestManager quests = manager.AddComponent<QuestManager> ();
+		// What the meat-snatch quest (14) and the cage quest (11) spawn, and where.
+		quests.snatchQuestSpawnLocArr = new[] { Place (new GameObject ("SnatchSpot1"), -8, -8), Place (new GameObject ("SnatchSpot2"), -4, -11) };
+		quests.cageQuestSpawnLocArr = new[] { Place (new GameObject ("CageSpot"), 8, 10) };
+		quests.meatSnatchLion = Snatcher ("MeatSnatchLion");
+		quests.meatSnatchBear = Snatcher ("MeatSnatchBear");
+		quests.originalWolfCage = Engine.MakePrefab (Cage ("OriginalWolfCage"));
+		quests.bigWolfCage = Engine.MakePrefab (Cage ("BigWolfCage"));
+		quests.roboticWolfCage = Engine.MakePrefab (Cage ("RoboticWolfCage"));
 		SpawnManager spawn = manager.AddComponent<SpawnManager> ();
 		foreach (var field in typeof (SpawnManager).GetFields ()) {
 			// The animal fields are named after the animals, some lower case.
@@ -135,9 +143,7 @@ public static class Level {
 		pool.AddComponent<DrinkingSupportController> ();
 		Place (PowerUp ("AttackBuffItem", false), 0, -8);
 		Place (PowerUp ("StealthModeItem", false), 0, -14);
-		GameObject cage = Tagged (Place (new GameObject ("Cage"), 6, -6), "Cage");
-		Box (cage, new Vector3 (2, 2, 2), false);
-		cage.AddComponent<CageController> ();
+		Place (Cage ("Cage"), 6, -6);
 		GameObject carrion = Tagged (Child ("Carrion", Place (new GameObject ("CarrionSpot"), -6, -6)), "DeadAnimal");
 		carrion.AddComponent<SphereCollider> ().isTrigger = true;
 		carrion.AddComponent<CarrionController> ();
@@ -151,6 +157,18 @@ public static class Level {
 		Animal ("Wolf", -40, 10);
 		Animal ("Civilian01_StickAttack", 50, 0);
 		Animal ("Civilian02_StoneAttack", 0, -50);
+		// The rest of the quests' animals, away from the start.
+		Animal ("Stag", 25, 15);
+		Animal ("Hare", -22, -18);
+		Animal ("Cow", 18, -22);
+		Animal ("Zebra", -15, 42);
+		Animal ("Compsognathus", 20, 45);
+		Animal ("Buffalo", -45, -15);
+		Animal ("Rhino", -30, 50);
+		Animal ("Elephant", 50, -35);
+		Animal ("Tyrannosaurus", -55, 25);
+		Animal ("Civilian01_StoneAttack", -50, -30);
+		Animal ("Civilian01_ArrowAttack", 35, -45);
 		if (UserPrefs.supportAnimal1) {
 			Companion (1, -2);
 		}
@@ -251,15 +269,14 @@ public static class Level {
 		}
 		GameObject animal = Engine.MakePrefab (new GameObject (name));
 		Animator anim = animal.AddComponent<Animator> ();
-		GameObject healthBar = Child ("HealthBar", animal);
-		healthBar.AddComponent<Canvas> ();
-		healthBar.AddComponent<Slider> ().value = 1;
+		HealthBar (animal);
 		if (Array.IndexOf (civilianNames, name) >= 0) {
 			Tagged (animal, "CivilianAttack");
 			animal.AddComponent<SphereCollider> ().radius = 0.5f;
 			anim.AddClip ("isAttack", 2f, true, Event (1.5f, "AttackPlayer"));
 			GameObject hand = Child ("Hand", animal);
-			hand.transform.localPosition = new Vector3 (0, 1, 0.8f);
+			// At the height of the player's body, so that a throw can meet it.
+			hand.transform.localPosition = new Vector3 (0, 0.5f, 0.8f);
 			hand.SetActive (false);
 			animal.AddComponent<CivilianAttackManager> ().throwAbleObject = hand;
 		} else {
@@ -281,6 +298,28 @@ public static class Level {
 		}
 		prefabs [name] = animal;
 		return animal;
+	}
+
+	static void HealthBar (GameObject animal) {
+		GameObject healthBar = Child ("HealthBar", animal);
+		healthBar.AddComponent<Canvas> ();
+		healthBar.AddComponent<Slider> ().value = 1;
+	}
+
+	/// <summary>A meat-snatch animal: it only takes hits (MeatSnatchAnimalController).</summary>
+	static GameObject Snatcher (string name) {
+		GameObject animal = Tagged (Engine.MakePrefab (new GameObject (name)), "Type1Animal");
+		animal.AddComponent<SphereCollider> ().isTrigger = true;
+		HealthBar (animal);
+		animal.AddComponent<MeatSnatchAnimalController> ();
+		return animal;
+	}
+
+	static GameObject Cage (string name) {
+		GameObject cage = Tagged (new GameObject (name), "Cage");
+		Box (cage, new Vector3 (2, 2, 2), false);
+		cage.AddComponent<CageController> ();
+		return cage;
 	}
 
 	static void Animal (string name, float x, float z) {
@@ -308,6 +347,7 @@ public static class Level {
 	static GameObject Thrown (string name) {
 		GameObject thrown = Tagged (Engine.MakePrefab (new GameObject (name)), "ThrowObjects");
 		thrown.AddComponent<SphereCollider> ().radius = 0.3f;
+		thrown.AddComponent<ThrownFlight> ();
 		return thrown;
 	}
 
@@ -364,5 +404,22 @@ public static class Level {
 
 	static T Find<T> (string name) where T : Component {
 		return GameObject.Find (name).GetComponent<T> ();
+	}
+}
+
+/// <summary>
+/// What the thrown prefabs' physics does in the engine: carries the stone or arrow forward from the
+/// hand and removes it after a few seconds.
+/// </summary>
+public class ThrownFlight : MonoBehaviour {
+
+	const float Speed = 15f, Life = 3f;
+
+	void Start () {
+		Destroy (gameObject, Life);
+	}
+
+	void FixedUpdate () {
+		transform.position = transform.position + transform.forward * Speed * Time.deltaTime;
 	}
 }

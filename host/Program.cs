@@ -13,17 +13,27 @@ using UnityEngine.UI;
 public static class Program {
 
 	static int logShown;
+	// Besides the animals: the joystick visual, thrown objects, pickups, cages and the attack buff's effect.
+	static readonly string[] shownTags = { "Single Joystick", "ThrowObjects", "AttackBuffItem", "StealthModeItem", "Cage", "AttackBuff" };
 
 	public static void Main (string[] args) {
 		TextReader input = args.Length > 0 ? new StreamReader (args [0]) : Console.In;
 		Level.Start ();
-		Console.WriteLine ("Level " + Level.Name + " loaded. Commands: tick S, touch X Y, release, send OBJECT METHOD [ARG], show");
+		// The first frame: the scripts' Awake and Start, before any command.
+		Engine.Step ();
+		Console.WriteLine ("Level " + Level.Name + " loaded. Commands: tick S, touch X Y, release, send OBJECT METHOD [ARG ...], show");
 		string line;
 		while ((line = input.ReadLine ()) != null) {
 			if (line.Trim ().Length > 0) {
-				Console.WriteLine (Run (line));
+				try {
+					Console.WriteLine (Run (line));
+				} catch (Exception e) {
+					Console.WriteLine ("error: " + e.Message);
+				}
 			}
 		}
+		// The input has ended: the application quits.
+		Engine.Quit ();
 	}
 
 	/// <summary>Carries out one command and returns its answer.</summary>
@@ -50,7 +60,7 @@ public static class Program {
 			Engine.Step ();
 			return "ok";
 		case "send":
-			return words.Length == 3 || words.Length == 4 ? Send (words [1], words [2], words.Length == 4 ? words [3] : null) : "error: send takes OBJECT METHOD [ARG]";
+			return words.Length >= 3 ? Send (words [1], words [2], words.Skip (3).ToArray ()) : "error: send takes OBJECT METHOD [ARG ...]";
 		case "show":
 			return Show ();
 		}
@@ -61,35 +71,56 @@ public static class Program {
 		return Engine.SceneObjects.FirstOrDefault (o => o.activeInHierarchy && o.name == name);
 	}
 
-	static string Send (string objectName, string method, string arg) {
+	// What only a paid answer from the billing store reaches (StoreMenuListener), by method and argument count.
+	static readonly string[] paidOnly = { "Unlock 1", "UpdateCoins 1", "Removeads 0" };
+
+	static string Send (string objectName, string method, string[] args) {
+		if (paidOnly.Contains (method + " " + args.Length)) {
+			return "error: " + method + " is reached only through a paid purchase";
+		}
 		GameObject target = Active (objectName);
 		if (target == null) {
 			return "error: no active object " + objectName;
 		}
-		if (arg == null) {
+		if (args.Length == 0) {
 			target.SendMessage (method);
 			return "ok";
 		}
-		// The argument takes the type of the receiving method's parameter, as the editor's event wiring does.
-		Type type = typeof (PlayerController).Assembly.GetTypes ()
+		// The arguments take the types of the receiving method's parameters, as the editor's event wiring does.
+		var receivers = typeof (PlayerController).Assembly.GetTypes ()
 			.Where (t => typeof (MonoBehaviour).IsAssignableFrom (t) && target.GetComponent (t) != null)
-			.Select (t => t.GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			.Where (m => m != null && m.GetParameters ().Length == 1)
-			.Select (m => m.GetParameters () [0].ParameterType).FirstOrDefault () ?? typeof (string);
-		object value;
-		if (type == typeof (GameObject)) {
-			value = Active (arg);
-			if (value == null) {
-				return "error: no active object " + arg;
-			}
-		} else {
-			try {
-				value = Convert.ChangeType (arg, type, CultureInfo.InvariantCulture);
-			} catch (Exception) {
-				return "error: " + method + " takes a " + type.Name;
+			.SelectMany (t => t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Where (m => m.Name == method && m.GetParameters ().Length == args.Length)
+				.Select (m => new { component = target.GetComponent (t), method = m })).ToList ();
+		if (receivers.Count == 0 && args.Length > 1) {
+			return "error: " + objectName + " has no " + method + " taking " + args.Length + " arguments";
+		}
+		Type[] types = receivers.Count > 0 ? receivers [0].method.GetParameters ().Select (p => p.ParameterType).ToArray () : new[] { typeof (string) };
+		object[] values = new object[args.Length];
+		for (int i = 0; i < args.Length; i++) {
+			if (types [i] == typeof (GameObject)) {
+				values [i] = Active (args [i]);
+				if (values [i] == null) {
+					return "error: no active object " + args [i];
+				}
+			} else {
+				try {
+					values [i] = Convert.ChangeType (args [i], types [i], CultureInfo.InvariantCulture);
+				} catch (Exception) {
+					return "error: " + method + " takes a " + types [i].Name;
+				}
 			}
 		}
-		target.SendMessage (method, value);
+		if (args.Length == 1) {
+			target.SendMessage (method, values [0]);
+			return "ok";
+		}
+		// SendMessage carries one value; a method of several parameters is called as its script's caller would.
+		try {
+			receivers [0].method.Invoke (receivers [0].component, values);
+		} catch (TargetInvocationException e) {
+			Debug.LogError (e.InnerException.GetType ().Name + ": " + e.InnerException.Message);
+		}
 		return "ok";
 	}
 
@@ -121,7 +152,8 @@ public static class Program {
 			if (slider != null) {
 				lines.Add ("bar   " + o.transform.parent.name + " health " + F (slider.value));
 			}
-			if (o.tag == "Player" || o.tag.EndsWith ("Animal") || o.tag == "CivilianAttack" || o.tag.StartsWith ("SupportPlayer")) {
+			if (o.tag == "Player" || o.tag.EndsWith ("Animal") || o.tag == "CivilianAttack" || o.tag.StartsWith ("SupportPlayer")
+				|| shownTags.Contains (o.tag) || o.GetComponent<DestroyPaticles> () != null) {
 				Vector3 p = o.transform.position;
 				lines.Add ("where " + o.name + " (" + F (p.x) + ", " + F (p.z) + ") facing " + F (o.transform.eulerAngles.y));
 			}

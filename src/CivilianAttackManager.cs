@@ -292,9 +292,9 @@ public class CivilianAttackManager : MonoBehaviour {
         }
 
         // if prey animal is died calling setdeath method for animation to death
-        if (GetComponentInChildren<Slider>().value < 0.02f) {
-            // Death is read from the first child Slider, and below 0.02 counts as empty. This runs
-            // on every hit, so expDelivered is what stops a second XP award.
+        if (GetComponentInChildren<Slider>().value < 0.02f && !isDeath) {
+            // Death is read from the first child Slider, and below 0.02 counts as empty. isDeath
+            // keeps a hit on the body from dying, respawning and counting for the quest again.
             SetDeath();
         }
     }

@@ -52,6 +52,11 @@ public class GameManager : SingeltonBase<GameManager> {
 		remainingTime += seconds;
 	}
 
+	// Coins from kills and eating are kept in memory until here.
+	void OnApplicationQuit () {
+		UserPrefs.Save ();
+	}
+
 	public void PurchasePackage (string id) {
 		if (!BillingStore.Purchase (id))
 			return;

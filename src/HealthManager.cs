@@ -28,5 +28,6 @@ public class HealthManager : MonoBehaviour {
 
 	public void killenemy (GameObject animal) {
 		Destroy (animal);
+		GameObject.FindWithTag ("radar").GetComponent<RadarNew> ().setSearchFlag ();
 	}
 }

@@ -298,6 +298,11 @@ public class QuestManager : MonoBehaviour
 		List<String> currentQuests = new List<string> (questInfo [ExperienceManager.currentQuest]);
 			Constants.currentQuestCount = currentQuests.Count;
 			selectedQuest = currentQuests;
+		if (ExperienceManager.currentQuest == 14) {
+			spawnCarrion ();
+		} else if (ExperienceManager.currentQuest == 11) {
+			spawnCage ();
+		}
 	}
 
 	/// <summary>

@@ -52,6 +52,8 @@ public class CombatTests {
 			Play.Run ("tick 1.2");
 		}
 		Assert.Null (Play.Find ("Goat"));
+		Play.Run ("tick 1");
+		Assert.DoesNotContain (Engine.Draws, d => d.Value.name == "blipGoat");
 		Assert.Equal (25 + 5, UserPrefs.totalCoins);
 		Assert.Equal (16 + 2, PreviewLabs.PlayerPrefs.GetInt ("currentExp"));
 		Play.Place ("Player", -20, 0);
@@ -107,11 +109,20 @@ public class CombatTests {
 		Play.Run ("tick 1.4");
 		Assert.Null (Play.Find ("Stone(Clone)"));
 		Play.Run ("tick 0.2");
-		GameObject stone = Play.Find ("Stone(Clone)");
+		Assert.NotNull (Play.Find ("Stone(Clone)"));
 		Assert.Equal (1, Fill ("HealthBar"));
-		stone.transform.position = Play.Find ("Player").transform.position;
-		Play.Run ("tick 0.1");
+		Play.Run ("tick 0.3");
 		Assert.Equal (0.97f, Fill ("HealthBar"), 3);
+	}
+
+	[Fact]
+	public void ADeadCivilianBittenAgainRespawnsOnce () {
+		Play.Start ();
+		Kill ("Civilian02_StoneAttack");
+		Attack ();
+		Play.Place ("Player", 100, 100);
+		Play.Run ("tick 62");
+		Assert.Single (Engine.SceneObjects, o => o.name.StartsWith ("Civilian02_StoneAttack"));
 	}
 
 	[Fact]

@@ -41,6 +41,23 @@ public class HudTests {
 	}
 
 	[Fact]
+	public void RunningCoversTwiceTheWalkAndTheCompanionKeepsUp () {
+		Play.Start ();
+		UserPrefs.supportAnimal1 = true;
+		Engine.LoadLevel (Level.Name);
+		Engine.Step ();
+		Transform player = Play.Find ("Player").transform;
+		Play.Run ("touch 640 360");
+		Play.Run ("touch 640 460");
+		Play.Run ("tick 1");
+		float walked = player.position.z;
+		Play.Run ("send Player playerSpeed 0 1 10");
+		Play.Run ("tick 1");
+		Assert.InRange ((player.position.z - walked) / walked, 1.8f, 2.2f);
+		Assert.InRange (Vector3.Distance (player.position, Play.Find ("Companion1").transform.position), 1.5f, 2.5f);
+	}
+
+	[Fact]
 	public void DiggingAtABurrowDrainsTheBarThenCongratulatesWithA10SecondCooldown () {
 		Play.Start ();
 		Play.Run ("tick 10");
@@ -146,6 +163,10 @@ public class HudTests {
 		Assert.Null (Play.Find ("StartMenu(Clone)"));
 		Play.Run ("send btn_Package1 BtnOnClick");
 		Assert.Equal (0, UserPrefs.totalCoins);
+		Assert.StartsWith ("error", Program.Run ("send btn_Package5 Unlock com.brilaro.sabertooth.coins40000"));
+		Assert.StartsWith ("error", Program.Run ("send removAds Removeads"));
+		Assert.Equal (0, UserPrefs.totalCoins);
+		Assert.False (UserPrefs.isIgnoreAds);
 		BillingStore.SetPaidForTest (true);
 		Play.Run ("send btn_Package1 BtnOnClick");
 		Assert.Equal (2500, UserPrefs.totalCoins);
@@ -213,11 +234,13 @@ public class HudTests {
 	}
 
 	[Fact]
-	public void SavedStealthCountIsShownAfterARestart () {
+	public void CoinsFromAKillAndEatingAreKeptAcrossARestart () {
 		string dir = Path.Combine (Path.GetTempPath (), "game-tests", Guid.NewGuid ().ToString ("N"));
-		Assert.Contains ("lbl_Stealth: 0", Host (dir, "tick 0.1", "show"));
-		Host (dir, "send Manager incrementStealhCount");
-		Assert.Contains ("lbl_Stealth: 1", Host (dir, "tick 0.1", "show"));
+		// The README's example: the quest sheep is chased, bitten twice and eaten up.
+		string chase = "touch 640 360\ntouch 640 460\ntick ", bite = "\nrelease\nsend Player playerAttack\ntick ", eat = "send Player playerEat\ntick 1.5\n";
+		string play = chase + "8" + bite + "1.2\n" + chase + "1.5" + bite + "1.5\n" + chase + "0.3\nrelease\n" + eat + eat + eat + "show";
+		Assert.Contains ("lbl_Coins: 40", Host (dir, play.Split ('\n')));
+		Assert.Contains ("lbl_Coins: 40", Host (dir, "show"));
 	}
 
 	static string Host (string dir, params string[] commands) {

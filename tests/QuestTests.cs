@@ -74,4 +74,31 @@ public class QuestTests {
 		Assert.Equal ("Kill one Zebra", Play.Text ("qdlbl_1"));
 		Assert.Equal (0f, Play.Get<CanvasGroup> ("image_2").alpha);
 	}
+
+	[Fact]
+	public void CageQuestSpawnsTheCageAndMeatSnatchQuestSpawnsSnatchersThatBitesRemove () {
+		Play.Start ();
+		PreviewLabs.PlayerPrefs.SetInt ("currentQuest", 11);
+		Engine.LoadLevel (Level.Name);
+		Play.Run ("tick 0.1");
+		Assert.Null (Play.Find ("Cage"));
+		Assert.Equal (new Vector3 (8, 0, 10), Play.Find ("OriginalWolfCage(Clone)").transform.position);
+
+		foreach (string prey in new[] { "Chicken", "Sheep", "Wolf", "Fox", "Lion" }) {
+			Quests ().updateQuest (prey);
+		}
+		Assert.Equal (14, ExperienceManager.currentQuest);
+		Play.Run ("tick 0.1");
+		Assert.Null (Play.Find ("Carrion"));
+		GameObject[] snatchers = System.Array.FindAll (GameObject.FindGameObjectsWithTag ("Type1Animal"), o => o.GetComponent<MeatSnatchAnimalController> () != null);
+		Assert.Equal (new[] { new Vector3 (-8, 0, -8), new Vector3 (-4, 0, -11) }, System.Array.ConvertAll (snatchers, o => o.transform.position));
+
+		Play.Place ("Player", -8, -11);
+		for (int i = 0; i < 2; i++) {
+			Play.Run ("send Player playerAttack");
+			Play.Run ("tick 1.2");
+		}
+		Assert.True (snatchers [0] == null);
+		Assert.True (snatchers [1] != null);
+	}
 }

@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: the engine's own part. Engine (not Unity API) is what the host,
-// the tests and the level builder use to drive the stand-in: the frame loop, levels, prefabs,
+// the tests and the level builder use to drive the stand-in: the frame loop, quitting, levels, prefabs,
 // touches and what the game logged and drew. The rest of this file keeps the scene, the pending
 // calls and the trigger contacts, and calls the scripts' messages by reflection, catching and
 // logging their exceptions as Unity does.
@@ -115,6 +115,9 @@ namespace UnityEngine
 			int steps = (int)Math.Round (seconds / StepSeconds);
 			for (int i = 0; i < steps; i++) Step ();
 		}
+
+		// The application quits: OnApplicationQuit to every running script.
+		public static void Quit () { Broadcast ("OnApplicationQuit"); }
 
 		public static void RegisterLevel (string name, Action build) { levels[name] = build; }
 
