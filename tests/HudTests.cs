@@ -163,7 +163,7 @@ public class HudTests {
 		Assert.Null (Play.Find ("StartMenu(Clone)"));
 		Play.Run ("send btn_Package1 BtnOnClick");
 		Assert.Equal (0, UserPrefs.totalCoins);
-		Assert.StartsWith ("error", Program.Run ("send btn_Package5 Unlock com.brilaro.sabertooth.coins40000"));
+		Assert.StartsWith ("error", Program.Run ("send btn_Package5 Unlock coins40000"));
 		Assert.StartsWith ("error", Program.Run ("send removAds Removeads"));
 		Assert.Equal (0, UserPrefs.totalCoins);
 		Assert.False (UserPrefs.isIgnoreAds);
