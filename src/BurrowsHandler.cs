@@ -43,7 +43,8 @@ public class BurrowsHandler : MonoBehaviour {
     }
 
     void LateUpdate() {
-
+        // Only the burrow the player entered drives the shared bar.
+        if (diggedBurrow != gameObject) return;
         if (digHandler.getDigStatus()) {
             if (digProgressBar.fillAmount > 0) {
                 digProgressBar.fillAmount -= Time.deltaTime * digProgressRate;
@@ -92,10 +93,11 @@ public class BurrowsHandler : MonoBehaviour {
     } 
 
     private void OnTriggerExit(Collider collisionInfo) {
+        if (collisionInfo.gameObject.CompareTag("Player")) {
         digPanel.alpha = 0;
         digPanel.interactable = false;
         digPanel.blocksRaycasts = false;
-
+        }
     }
 
     private void setIsCngratulateMenu()

@@ -19,8 +19,12 @@ public class ParticleCamera : MonoBehaviour {
 
 		StartCoroutine(RenderParticles());
 
-		// disable the camera once its set up
-		gameObject.SetActive(false);
+		// disable the camera once its set up; the coroutine renders it by hand
+		GetComponent<Camera>().enabled = false;
+	}
+
+	void OnDestroy () {
+		Destroy(_renderTexture);
 	}
 	
 	IEnumerator RenderParticles () {

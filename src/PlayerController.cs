@@ -144,9 +144,9 @@ public class PlayerController : MonoBehaviour {
 
 	void FixedUpdate () {
 
-		// The joystick is looked up only in this input mode and before the level is finished;
+		// The joystick is looked up before the level is finished, whatever the input mode, since
 		// playerMovement reads joyStick every physics step after this.
-		if (joyStick == null && UserPrefs.accelerometerFactor == 2 && !isLevelFinished) {
+		if (joyStick == null && !isLevelFinished) {
 			joyStick = GameObject.FindWithTag ("Joystick").GetComponent<EasyMobileJoystick> ();
 		}
 

@@ -34,6 +34,8 @@ public class PoolHandler : MonoBehaviour {
 
 
 	void LateUpdate(){
+		// Only the pool the player entered drives the shared bar.
+		if (diggedBurrow != gameObject) return;
 		if (digHandler.getDigStatus ()) {
 			if(digProgressBar.fillAmount > 0){
 				// Drains about 0.0135 of the bar per second, so a full bar empties in roughly 74
@@ -68,8 +70,10 @@ public class PoolHandler : MonoBehaviour {
 		}
 	}
 	void OnTriggerExit(Collider collisionInfo){
-		digPanel.alpha = 0;
-		digPanel.interactable = false;
-		digPanel.blocksRaycasts = false;
+		if (collisionInfo.gameObject.CompareTag ("Player")){
+			digPanel.alpha = 0;
+			digPanel.interactable = false;
+			digPanel.blocksRaycasts = false;
+		}
 	}
 }

@@ -202,13 +202,13 @@ public class QuestManager : MonoBehaviour
 			// Experience grows with quest number: quest 0 gives 20 and quest 19 gives 400.
 			int newExp = 20 * (ExperienceManager.currentQuest + 1);
 			this.GetComponent<ExperienceManager> ().saveExp (newExp);
-			// Incremented before the events below, so the name logged for quest N reads as
-			// "Quest(N+1)" one step past the finished quest.
+			// Incremented before the events below, so the finished quest N is logged by its shown
+			// number, "Quest(N+1)".
 			ExperienceManager.currentQuest++;
 			ql.ShowDescriptionPanel ();
 			ql.SendMessage ("BlinkQuestPanel");
 			if (ExperienceManager.currentQuest > 0) {
-				SingeltonBase<GAManager>.Instance.LogDesignEvent ("Tutorial::Quest" + (ExperienceManager.currentQuest + 1) + "::Complete");
+				SingeltonBase<GAManager>.Instance.LogDesignEvent ("Tutorial::Quest" + ExperienceManager.currentQuest + "::Complete");
 			}
 			UserPrefs.totalCoins += 10;
 			UserPrefs.Save ();
@@ -362,7 +362,7 @@ public class QuestManager : MonoBehaviour
 			ql.compsognathusCount++;
 		} else if (killedPrey.Equals ("Parasaurolophus")) {
 			ql.parasaurolophusCount++;
-		} else if (killedPrey.Equals ("Tyrannosaurus")) {
+		} else if (killedPrey.Equals ("Velociraptor")) {
 			ql.velociraptorCount++;
 		} else if (killedPrey.Equals ("Diplodocus")) {
 			ql.diplodocusCount++;

@@ -244,6 +244,8 @@ public class RadarNew : MonoBehaviour {
 			}
 		}
 		for (int i = 0; i < gos1.Length; i++) {
+			// An animal destroyed since the last search is skipped, as the civilians' draw does.
+			if (gos1 [i] == null) continue;
 			if (gos1 [i].name.Equals ("Lion")) {
 				drawBlip (gos1 [i], blipLion);
 			} else if (gos1 [i].name.Equals ("Bear")) {
@@ -273,6 +275,7 @@ public class RadarNew : MonoBehaviour {
 			}
 		}
 		for (int i = 0; i < gos2.Length; i++) {
+			if (gos2 [i] == null) continue;
 			if (gos2 [i].name.Equals ("Fox")) {
 				drawBlip (gos2 [i], blipFox);
 			} else if (gos2 [i].name.Equals ("Cow")) {
@@ -298,6 +301,7 @@ public class RadarNew : MonoBehaviour {
 			}
 		}
 		for (int i = 0; i < gos3.Length; i++) {
+			if (gos3 [i] == null) continue;
 			if (gos3 [i].name.Equals ("Zebra")) {
 				drawBlip (gos3 [i], blipZebra);
 			} else if (gos3 [i].name.Equals ("Buffalo")) {

@@ -14,13 +14,13 @@ public class Type1NPCAnimalController : MonoBehaviour
 	private Animator animalAnim;
 	private CharacterController animalController;
 	private GameObject player, animalObject;
-	private Transform animalTransform, recordedTransform;
+	private Transform animalTransform;
 	private RaycastHit hit;
 	private Slider healthBar;
 	private CanvasGroup eatButtonPanel;
 	private Image eatProgressBar;
-	private Vector3 moveDirection, angleDifference;
-	private Quaternion rot;
+	private Vector3 moveDirection, angleDifference, recordedPosition;
+	private Quaternion rot, recordedRotation;
 	private int fightRound, attackCount;
 	private float visibleRange, detectionRange, attackRange, eatRange, destroyRange, moveSpeed, casualWalkSpeed, runTurnSpeed, attackTurnSpeed, runAwayTurnSpeed, runAwayTranslateSpeed, chaseSpeed, recordedTransformTime, lastRecordedSpeed;
 	private float animalBaseAttack, rhinoBaseAttack, elephantBaseAttack;
@@ -53,7 +53,8 @@ public class Type1NPCAnimalController : MonoBehaviour
 		HealthBarCanvas = GetComponentInChildren<Canvas> ();
 		eatButtonPanel = GameObject.FindWithTag("EatButtonPanel").GetComponent<CanvasGroup>();
 		eatProgressBar = GameObject.FindWithTag("EatProgressBar").GetComponent<Image>();
-		recordedTransform = animalTransform;
+		recordedPosition = animalTransform.position;
+		recordedRotation = animalTransform.rotation;
 		//Initialize the animation as idle.
 		animalAnim.SetBool("IsIdle",true);
 		
@@ -149,12 +150,12 @@ public class Type1NPCAnimalController : MonoBehaviour
 					{
 						GetComponent<Animator>().enabled = true;
 					}
-					// Every 20 seconds the respawn point is refreshed. recordedTransform
-					// references the live transform, so on death the position read is wherever the
-					// animal is at that moment.
+					// Every 20 seconds the respawn point is refreshed: the pose is copied, so on
+					// death the last recorded one is used.
 					if (Time.time > recordedTransformTime + 20)
 					{
-						recordedTransform = animalTransform;
+						recordedPosition = animalTransform.position;
+						recordedRotation = animalTransform.rotation;
 						recordedTransformTime = Time.time;
 					}
 					moveDirection = player.transform.position - animalTransform.position;
@@ -309,7 +310,8 @@ public class Type1NPCAnimalController : MonoBehaviour
 		if (!animalController.isGrounded)
 		{
 			moveDirection = Vector3.down * Time.deltaTime;
-			moveDirection.y = Mathf.Clamp(0, 0, 0);
+			// The fall step keeps its downward part.
+			moveDirection.y = Mathf.Clamp(moveDirection.y, -1, 0);
 			animalController.Move(moveDirection);
 			
 		}
@@ -558,7 +560,9 @@ public class Type1NPCAnimalController : MonoBehaviour
 			GameObject.FindWithTag("Manager").GetComponent<ExperienceManager>().saveExp(5);
 			hud.SetExtraXP("+" + 5.ToString() + "XP");
 			isEaten = true;
-			GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().saveAnimalTransform(toSpawnObject);
+			// Only a listed species has a spawn record (see getHit).
+			if (expDelivered)
+				GameObject.FindWithTag("Manager").GetComponent<SpawnManager>().saveAnimalTransform(toSpawnObject);
 			healthManager.killenemy(animalObject);
 			// The shared progress bar is refilled shortly after the body is consumed, so it does
 			// not stay at 0 for the next carcass.
@@ -639,7 +643,9 @@ public class Type1NPCAnimalController : MonoBehaviour
 				if (fightRound < 0)
 				{
 					death();
-					playSound(gameObject.name);
+					// The sound plays on the killing hit only, not on later hits of the body.
+					if (!expDelivered)
+						playSound(gameObject.name);
 					// Unity appends "(Clone)" to instantiated objects; it is stripped so the
 					// exact-name comparisons below match the prefab name.
 					index = animalObject.name.IndexOf(removeString);
@@ -786,10 +792,12 @@ public class Type1NPCAnimalController : MonoBehaviour
 						}
 					}
 					// toSpawnObject is only created when the name, minus "(Clone)", matches one of
-					// the listed species. Any other name leaves it unassigned here, and these two
-					// lines then dereference it.
-					toSpawnObject.animalPosition = recordedTransform.position;
-					toSpawnObject.animalRotation = recordedTransform.rotation;
+					// the listed species. Any other name has no spawn record.
+					if (expDelivered)
+					{
+						toSpawnObject.animalPosition = recordedPosition;
+						toSpawnObject.animalRotation = recordedRotation;
+					}
 				}
 				//Animal is being repeatedly hit.
 				//Animal runs away and regenerates (health).

@@ -19,11 +19,11 @@ public class Type2NPCAnimalController : MonoBehaviour
 	private GameObject animalObject;//this gameobject
 	private Transform animalTransform;//transform of this gameobject
 	/// <summary>
-	/// Start sets this to animalTransform, and line 174 assigns the same Transform again, so it is
-	/// a reference to the live Transform, not a snapshot. The saved position is therefore wherever
-	/// the creature lies when it dies.
+	/// A copy of the pose, taken in Start and every 20 seconds in view: where the creature
+	/// respawns.
 	/// </summary>
-	private Transform recordedTransform;
+	private Vector3 recordedPosition;
+	private Quaternion recordedRotation;
 	private RaycastHit hit;
 	private Slider healthBar;
 	private CanvasGroup eatButtonPanel;
@@ -85,7 +85,8 @@ public class Type2NPCAnimalController : MonoBehaviour
 		HealthBarCanvas = GetComponentInChildren<Canvas> ();
 		eatButtonPanel = GameObject.FindWithTag ("EatButtonPanel").GetComponent<CanvasGroup> ();//reference to eat button pannel
 		eatProgressBar = GameObject.FindWithTag ("EatProgressBar").GetComponent<Image>();//reference to ied type effect object
-		recordedTransform = animalTransform;
+		recordedPosition = animalTransform.position;
+		recordedRotation = animalTransform.rotation;
 		animalAnim.SetBool ("IsIdle", true);
 		chaseSpeed=3.5f;
 		visibleRange = 60.0f;//maximum visibility threshold = 60ft
@@ -184,7 +185,8 @@ public class Type2NPCAnimalController : MonoBehaviour
 				
 					// The recorded transform is refreshed at most once every 20 seconds.
 					if (Time.time > recordedTransformTime + 20f) {
-						recordedTransform = animalTransform;//recording transform so as to spawn it back at the same place after every 20 secs
+						recordedPosition = animalTransform.position;//recording transform so as to spawn it back at the same place after every 20 secs
+						recordedRotation = animalTransform.rotation;
 						recordedTransformTime = Time.time;
 					}
 				
@@ -527,10 +529,11 @@ public class Type2NPCAnimalController : MonoBehaviour
 						GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager> ().saveExp (3);
 						eventHandler.SetExtraXP ("+" + 3.ToString () + "XP");
 						isEaten = true;
-						// This relies on getHit having built toSpawnObject at death. The saved
-						// position is recordedTransform, which is refreshed at most every 20
-						// seconds while the player is in view.
-						GameObject.FindWithTag ("Manager").GetComponent<SpawnManager> ().saveAnimalTransform (toSpawnObject);//to save animal gameobject
+						// This relies on getHit having built toSpawnObject at death, for a listed
+						// name. The saved position is recordedPosition, which is refreshed at most
+						// every 20 seconds while the player is in view.
+						if (expDelivered)
+							GameObject.FindWithTag ("Manager").GetComponent<SpawnManager> ().saveAnimalTransform (toSpawnObject);//to save animal gameobject
 						healthManager.killenemy (animalObject);
 						Invoke ("resetEatProgressBar",0.3f );
 				}
@@ -647,9 +650,10 @@ public class Type2NPCAnimalController : MonoBehaviour
 	    //recieve damage from bullet/grenade
 		if (GetComponentInChildren<Slider> ().value < 0.02f) {//once the animals healt is zero
 			// death() sets isDead only on its first call, so the 50-coin reward and the quest
-			// update happen once. The sound below still plays on every later hit.
+			// update happen once. The sound below plays on the killing hit only.
 			death ();
-			playSound (this.gameObject.name);
+			if (!expDelivered)
+				playSound (this.gameObject.name);
 		 // Instantiated prefabs carry the "(Clone)" suffix. It is stripped so the exact-name
 		 // checks below match.
 		 index= animalObject.name.IndexOf(removeString);
@@ -749,11 +753,12 @@ public class Type2NPCAnimalController : MonoBehaviour
 			}
 			
 			// toSpawnObject is only created inside one of the name branches above, so a creature
-			// whose stripped name matches none of them reaches this line with no PreyBO. On a
-			// second hit after death it is the object built on the first hit, and its position is
-			// overwritten again.
-			toSpawnObject.animalPosition = recordedTransform.position;
-			toSpawnObject.animalRotation = recordedTransform.rotation;
+			// whose stripped name matches none of them has no spawn record. On a second hit after
+			// death it is the object built on the first hit, and its position is written again.
+			if (expDelivered) {
+				toSpawnObject.animalPosition = recordedPosition;
+				toSpawnObject.animalRotation = recordedRotation;
+			}
 
 
 
@@ -832,8 +837,8 @@ public class Type2NPCAnimalController : MonoBehaviour
 	/// </summary>
 	void instantiateVenomEffect()//called from animation events
 	{
-		// This uses an exact name comparison, so a spawned "Anaconda(Clone)" does not match it.
-		if (gameObject.name == "Anaconda") {
+		// A spawned "Anaconda(Clone)" matches as well.
+		if (gameObject.name.Contains ("Anaconda")) {
 			Transform spitPosTransform=transform.FindChild ("SpitPos");//find transfrom of respective child gameobject
 			GameObject venomEffect = (GameObject)Instantiate (Resources.Load ("VenomEffect"), spitPosTransform.position, spitPosTransform.rotation);//instantiate venom object
 			Destroy (venomEffect, 0.6f);//destroy after 0.6 seconds

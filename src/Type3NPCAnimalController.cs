@@ -15,11 +15,11 @@ public class Type3NPCAnimalController : MonoBehaviour {
 
 	private Animator animalAnim;
 	private CharacterController animalController;
-	private Transform recordedTransform, animalTransform;
+	private Transform animalTransform;
 	private GameObject player, animalObject;
 	private RaycastHit hit;
-	private Vector3 moveDirection, angleDifference;
-	private Quaternion rot;
+	private Vector3 moveDirection, angleDifference, recordedPosition;
+	private Quaternion rot, recordedRotation;
 	private float lookAtInterval = 1.0f, detectionRange, visibleRange, hitRange, eatRange, destroyRange, chaseSpeed;
 	private float moveSpeed, turnSpeed, runTurnSpeed;
 	private float lastRecordedSpeed, recordedTransformTime;
@@ -46,7 +46,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag ("Player");
 		eatButtonPanel = GameObject.FindWithTag ("EatButtonPanel").GetComponent<CanvasGroup> ();
 		eatProgressBar = GameObject.FindWithTag ("EatProgressBar").GetComponent<Image> ();
-		recordedTransform = animalTransform;
+		recordedPosition = animalTransform.position;
+		recordedRotation = animalTransform.rotation;
 
 		animalAnim.SetBool("IsIdle",true);
 
@@ -87,7 +88,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
 						
 					// Save nearest position of animal, but update it contantly every 20 seconds
 					if((Time.time > (recordedTransformTime + 20f))) {
-						recordedTransform = animalTransform;
+						recordedPosition = animalTransform.position;
+						recordedRotation = animalTransform.rotation;
 						recordedTransformTime = Time.time;
 					}
 
@@ -369,7 +371,9 @@ public class Type3NPCAnimalController : MonoBehaviour {
 
 			isEaten = true;
 
-			GameObject.FindWithTag("Manager").GetComponent <SpawnManager>().saveAnimalTransform(toSpawnObject);
+			// Only a listed species has a spawn record (see getHit).
+			if (expDelivered)
+				GameObject.FindWithTag("Manager").GetComponent <SpawnManager>().saveAnimalTransform(toSpawnObject);
 			healthManager.killenemy (animalObject);
 
 			// The bar is refilled after 0.3 seconds so the next body starts full.
@@ -400,7 +404,9 @@ public class Type3NPCAnimalController : MonoBehaviour {
 
 		if(GetComponentInChildren<Slider>().value < 0.02f) {
 			death ();
-			playSound (this.gameObject.name);
+			// The sound plays on the killing hit only, not on later hits of the body.
+			if (expDelivered == false)
+				playSound (this.gameObject.name);
 
 			// Unity appends "(Clone)" to instantiated names, so "Hare(Clone)" becomes "Hare".
 			index = animalObject.name.IndexOf(removeString);
@@ -476,9 +482,11 @@ public class Type3NPCAnimalController : MonoBehaviour {
 				hud.SetExtraXP ("+" + (27).ToString () + "XP");
 			} 
 			
-			// The spawn record stores the pose held by recordedTransform when the animal dies.
-			toSpawnObject.animalPosition = recordedTransform.position;
-			toSpawnObject.animalRotation = recordedTransform.rotation;
+			// The spawn record stores the last recorded pose; names not listed have none.
+			if (expDelivered) {
+				toSpawnObject.animalPosition = recordedPosition;
+				toSpawnObject.animalRotation = recordedRotation;
+			}
 		}
 	}
 	private void lookAway(float rotateSpeed)

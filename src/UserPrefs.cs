@@ -10,7 +10,7 @@ public static class UserPrefs {
 	public static bool supportAnimal1;
 	public static bool supportAnimal2;
 	public static bool isIgnoreAds;
-	// 2 = joystick, the only mode PlayerController drives.
+	// 2 = joystick; PlayerController drives the player with the joystick in every mode.
 	public static int accelerometerFactor;
 	public static int currentEpisode;
 	public static int currentLevel;

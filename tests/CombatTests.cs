@@ -45,8 +45,9 @@ public class CombatTests {
 	[Fact]
 	public void EatingABodyDissolvesItAndItRespawnsAMinuteLater () {
 		Play.Start ();
-		Kill ("Goat");
+		// The pose recorded at the start, not where the Goat is killed, is where it comes back.
 		Vector3 spot = Play.Find ("Goat").transform.position;
+		Kill ("Goat");
 		for (int i = 0; i < 6 && Play.Find ("Goat") != null; i++) {
 			Play.Run ("send Player playerEat");
 			Play.Run ("tick 1.2");
@@ -61,6 +62,16 @@ public class CombatTests {
 		Assert.Null (Play.Find ("Goat"));
 		Play.Run ("tick 1.5");
 		Assert.Equal (spot, Play.Find ("Goat").transform.position);
+
+		// A body whose name is no listed species is eaten up all the same.
+		Play.Place ("Player", 0, 0);
+		Play.Find ("Sheep").name = "Sheep (1)";
+		Kill ("Sheep (1)");
+		for (int i = 0; i < 6 && Play.Find ("Sheep (1)") != null; i++) {
+			Play.Run ("send Player playerEat");
+			Play.Run ("tick 1.2");
+		}
+		Assert.Null (Play.Find ("Sheep (1)"));
 	}
 
 	[Theory]

@@ -38,6 +38,15 @@ public class HudTests {
 		Play.Run ("tick 1");
 		Assert.Equal (stopped, player.position);
 		Assert.Equal (facing, player.eulerAngles.y);
+
+		// Saved in another input mode, the joystick walks the player all the same.
+		UserPrefs.accelerometerFactor = 1;
+		Engine.LoadLevel (Level.Name);
+		Engine.Step ();
+		Play.Run ("touch 640 360");
+		Play.Run ("touch 640 460");
+		Play.Run ("tick 1");
+		Assert.True (Play.Find ("Player").transform.position.z > 3);
 	}
 
 	[Fact]
@@ -60,7 +69,9 @@ public class HudTests {
 	[Fact]
 	public void DiggingAtABurrowDrainsTheBarThenCongratulatesWithA10SecondCooldown () {
 		Play.Start ();
-		Play.Run ("tick 10");
+		// A second burrow elsewhere leaves the bar to the one the player is at.
+		UnityEngine.Object.Instantiate (Play.Find ("Burrow"), new Vector3 (30, 0, 0), Quaternion.identity);
+		Play.Run ("tick 10.1");
 		Play.Place ("Player", 12, 0);
 		Play.Run ("tick 0.1");
 		Assert.Equal (1, Alpha ("DigPanel"));
@@ -88,7 +99,9 @@ public class HudTests {
 	[Fact]
 	public void DrinkingAtAPoolDrainsTheBarWhileHeldAndRefillsOnRelease () {
 		Play.Start ();
-		Play.Run ("tick 10");
+		// A second pool elsewhere leaves the bar to the one the player is at.
+		UnityEngine.Object.Instantiate (Play.Find ("Pool"), new Vector3 (-30, 0, 0), Quaternion.identity);
+		Play.Run ("tick 10.1");
 		Play.Place ("Player", -12, 0);
 		Play.Run ("tick 0.1");
 		Assert.Equal (1, Alpha ("DrinkPanel"));
