@@ -26,6 +26,14 @@ public class CombatTests {
 		Assert.True (Health (name) < 0.02f);
 	}
 
+	/// <summary>Eats the body in front of the player until it is gone.</summary>
+	static void EatUp (string name) {
+		for (int i = 0; i < 6 && Play.Find (name) != null; i++) {
+			Play.Run ("send Player playerEat");
+			Play.Run ("tick 1.2");
+		}
+	}
+
 	[Theory]
 	[InlineData ("Lion", 75, 35)]
 	[InlineData ("Fox", 50, 14)]
@@ -48,10 +56,7 @@ public class CombatTests {
 		// The pose recorded at the start, not where the Goat is killed, is where it comes back.
 		Vector3 spot = Play.Find ("Goat").transform.position;
 		Kill ("Goat");
-		for (int i = 0; i < 6 && Play.Find ("Goat") != null; i++) {
-			Play.Run ("send Player playerEat");
-			Play.Run ("tick 1.2");
-		}
+		EatUp ("Goat");
 		Assert.Null (Play.Find ("Goat"));
 		Play.Run ("tick 1");
 		Assert.DoesNotContain (Engine.Draws, d => d.Value.name == "blipGoat");
@@ -67,10 +72,7 @@ public class CombatTests {
 		Play.Place ("Player", 0, 0);
 		Play.Find ("Sheep").name = "Sheep (1)";
 		Kill ("Sheep (1)");
-		for (int i = 0; i < 6 && Play.Find ("Sheep (1)") != null; i++) {
-			Play.Run ("send Player playerEat");
-			Play.Run ("tick 1.2");
-		}
+		EatUp ("Sheep (1)");
 		Assert.Null (Play.Find ("Sheep (1)"));
 	}
 
