@@ -31,10 +31,10 @@ public class DrinkHandler : MonoBehaviour {
             isPlayerDrink = false;
         }
     }
-    public bool getDigStatus() {
+    public bool getDrinkStatus() {
         return isPlayerDrink;
     }
-    public void setDigStatus(bool drinkStatus) {
+    public void setDrinkStatus(bool drinkStatus) {
         isPlayerDrink = drinkStatus;
     }
 }

@@ -7,51 +7,51 @@ using UnityEngine.UI;
 /// </summary>
 public class PoolHandler : MonoBehaviour {
 
-	private DrinkHandler digHandler;
-	private static GameObject diggedBurrow;
+	private DrinkHandler drinkHandler;
+	private static GameObject enteredPool;
 	public GameObject digBtn;
-	private Image digProgressBar;
-	private CanvasGroup digPanel;
+	private Image drinkProgressBar;
+	private CanvasGroup drinkPanel;
 	/// <summary>
 	/// Static, so the cooldown is shared by every instance of this component rather than kept per
 	/// spot.
 	/// </summary>
 	private static float timeStamp; 
-	private static float digInterval;
-	private float digProgressRate;
+	private static float drinkInterval;
+	private float drinkProgressRate;
 
 	void Start(){
-		digHandler = GameObject.FindWithTag ("Manager").GetComponent<DrinkHandler>();
-		digProgressBar = GameObject.FindWithTag ("DrinkProgressBar").GetComponent<Image> ();
-		digPanel = GameObject.FindWithTag ("DrinkButtonPanel").GetComponent<CanvasGroup> (); 
+		drinkHandler = GameObject.FindWithTag ("Manager").GetComponent<DrinkHandler>();
+		drinkProgressBar = GameObject.FindWithTag ("DrinkProgressBar").GetComponent<Image> ();
+		drinkPanel = GameObject.FindWithTag ("DrinkButtonPanel").GetComponent<CanvasGroup> (); 
 		timeStamp = Time.time;
-		digPanel.alpha = 0;
-		digPanel.interactable = false;
-		digPanel.blocksRaycasts = false;
-		digInterval = 10;
-		digProgressRate = 0.0135f;
+		drinkPanel.alpha = 0;
+		drinkPanel.interactable = false;
+		drinkPanel.blocksRaycasts = false;
+		drinkInterval = 10;
+		drinkProgressRate = 0.0135f;
 	}
 
 
 	void LateUpdate(){
 		// Only the pool the player entered drives the shared bar.
-		if (diggedBurrow != gameObject) return;
-		if (digHandler.getDigStatus ()) {
-			if(digProgressBar.fillAmount > 0){
+		if (enteredPool != gameObject) return;
+		if (drinkHandler.getDrinkStatus ()) {
+			if(drinkProgressBar.fillAmount > 0){
 				// Drains about 0.0135 of the bar per second, so a full bar empties in roughly 74
 				// seconds of drinking.
-				digProgressBar.fillAmount -= Time.deltaTime * digProgressRate;
+				drinkProgressBar.fillAmount -= Time.deltaTime * drinkProgressRate;
 			}
-			else if(digProgressBar.fillAmount <= 0){
-				digPanel.interactable = false;
+			else if(drinkProgressBar.fillAmount <= 0){
+				drinkPanel.interactable = false;
 				// Restarts the shared cooldown each frame the bar sits empty, so the 10 second
 				// wait counts from when drinking stops.
 				timeStamp = Time.time;
 			}
-		} else if (digProgressBar.fillAmount < 1 && digProgressBar.fillAmount > 0) {
+		} else if (drinkProgressBar.fillAmount < 1 && drinkProgressBar.fillAmount > 0) {
 			// A partly drained bar snaps back to full when drinking stops; an empty bar stays
 			// empty.
-			digProgressBar.fillAmount = 1;
+			drinkProgressBar.fillAmount = 1;
 		}
 	}
 
@@ -59,21 +59,21 @@ public class PoolHandler : MonoBehaviour {
 		if (collisionInfo.gameObject.CompareTag ("Player")){
 			// Entry is ignored until 10 seconds have passed since the last time stamp, including
 			// the stamp set in Start.
-			if(Time.time > timeStamp + digInterval){
-				diggedBurrow = gameObject;
-				digPanel.alpha = 1;
-				digPanel.interactable = true;
-				digPanel.blocksRaycasts = true;
-				digProgressBar.fillAmount = 1;
+			if(Time.time > timeStamp + drinkInterval){
+				enteredPool = gameObject;
+				drinkPanel.alpha = 1;
+				drinkPanel.interactable = true;
+				drinkPanel.blocksRaycasts = true;
+				drinkProgressBar.fillAmount = 1;
 				Constants.isDiggingDone = true;
 			}
 		}
 	}
 	void OnTriggerExit(Collider collisionInfo){
 		if (collisionInfo.gameObject.CompareTag ("Player")){
-			digPanel.alpha = 0;
-			digPanel.interactable = false;
-			digPanel.blocksRaycasts = false;
+			drinkPanel.alpha = 0;
+			drinkPanel.interactable = false;
+			drinkPanel.blocksRaycasts = false;
 		}
 	}
 }
