@@ -431,8 +431,8 @@ public class PlayerController : MonoBehaviour {
 		if(other.CompareTag("StealthModeItem")){
 			// The stealth count stops growing at 5, but the pickup is still consumed and recorded.
 			if (UserPrefs.stealthCounter < 5) {
-				GameObject.FindWithTag("Manager").GetComponent<StealthManager>().incrementStealhCount();
-				GameObject.FindWithTag("Manager").GetComponent<StealthManager>().displatytStealthLabelCount();
+				GameObject.FindWithTag("Manager").GetComponent<StealthManager>().incrementStealthCount();
+				GameObject.FindWithTag("Manager").GetComponent<StealthManager>().displayStealthLabelCount();
 			}
 
 			PowerUpBO powerUpData = new PowerUpBO ();

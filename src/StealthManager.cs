@@ -10,15 +10,15 @@ public class StealthManager : MonoBehaviour {
 
 	void Start () {
 		Variables.isStealth = false;
-		displatytStealthLabelCount ();
+		displayStealthLabelCount ();
 	}
 
-	public void incrementStealhCount () {
+	public void incrementStealthCount () {
 		UserPrefs.stealthCounter++;
 		UserPrefs.Save ();
 	}
 
-	public void displatytStealthLabelCount () {
+	public void displayStealthLabelCount () {
 		lbl_Stealth.text = UserPrefs.stealthCounter.ToString ();
 	}
 
@@ -30,7 +30,7 @@ public class StealthManager : MonoBehaviour {
 			UserPrefs.stealthCounter--;
 			Variables.isStealth = true;
 			Invoke ("endStealth", 10);
-			displatytStealthLabelCount ();
+			displayStealthLabelCount ();
 			UserPrefs.Save ();
 		}
 	}

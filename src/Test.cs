@@ -23,7 +23,7 @@ public class Test : MonoBehaviour {
 
 	void FixedUpdate(){
 		if(isLerp){
-			lerpCalulcate();
+			lerpCalculate();
 		}
 	}
 
@@ -31,7 +31,7 @@ public class Test : MonoBehaviour {
 	/// Falls from 1 to 0 over timeToReduceSpeed. At 3 s of 6 it gives 0.5, and from 6 s on it
 	/// returns 1.
 	/// </summary>
-	float lerpCalulcate(){
+	float lerpCalculate(){
 		float timeSinceStarted = Time.time - lerpStartingTime;
 		float percentageComplete =  timeSinceStarted / timeToReduceSpeed;
 		float value =  Mathf.Lerp(1, 0, percentageComplete);
