@@ -265,10 +265,10 @@ public class CivilianAttackManager : MonoBehaviour {
         // fires a stone.
         if (gameObject.name.Contains("Arrow"))
         {
-                var arrow = (GameObject)Instantiate(Resources.Load("Arrow"), throwAbleObject.transform.position, throwAbleObject.transform.rotation); // instantiate arrow
+                Instantiate(Resources.Load("Arrow"), throwAbleObject.transform.position, throwAbleObject.transform.rotation); // instantiate arrow
         }
         else {
-                var stone = (GameObject)Instantiate(Resources.Load("Stone"), throwAbleObject.transform.position, throwAbleObject.transform.rotation); // instantiate stone
+                Instantiate(Resources.Load("Stone"), throwAbleObject.transform.position, throwAbleObject.transform.rotation); // instantiate stone
         }
         
                 isCarryObj = false;        

@@ -36,6 +36,6 @@ public class InstantiatePendingMenu : MonoBehaviour {
 	
 	void instantiateMenu(){
 		// The path is relative to a Resources folder and is loaded on each call.
-		GameObject menu = (GameObject)(Instantiate (Resources.Load ("uGUIMenus/LevelAnimalUnlock")));
+		Instantiate (Resources.Load ("uGUIMenus/LevelAnimalUnlock"));
 	}
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using UI = UnityEngine.UI;
 
 public class PlayerController : MonoBehaviour {
 
@@ -413,15 +412,14 @@ public class PlayerController : MonoBehaviour {
 			powerUpData.powerUpRotation = other.transform.rotation;
 			GameObject.FindWithTag ("Manager").GetComponent<SpawnManager>().savePowerUpTransform (powerUpData);
 
-			GameObject powerUpItem = other.gameObject;
-			Destroy (powerUpItem);
+			Destroy (other.gameObject);
 
 
 			// The popup is created only when none is showing, so picking up several items quickly
 			// never stacks canvases. The label must exist as soon as the popup is instantiated.
 			if (GameObject.FindWithTag ("LevelAnimalUnlock") == null) {
 				Variables.animalUnlock = false;
-				GameObject EvlAnimalCanvas = (GameObject)Instantiate (Resources.Load ("uGUIMenus/LevelAnimalUnlock"));
+				Instantiate (Resources.Load ("uGUIMenus/LevelAnimalUnlock"));
 				Debug.LogError(GameObject.FindWithTag ("LevelAnimalUnlock"));
 				Debug.LogError(GameObject.FindWithTag ("lbl_LevelAnimalUnlock"));
 				GameObject.FindWithTag ("lbl_LevelAnimalUnlock").GetComponent<Text>().text = "Attack Power activated.\n Attack damage enhanced.";
@@ -443,12 +441,11 @@ public class PlayerController : MonoBehaviour {
 
 			Instantiate(Resources.Load("Effects/StealthEffect1"), other.transform.position, Quaternion.identity);
 
-			GameObject powerUpItem = other.gameObject;
-			Destroy (powerUpItem);
+			Destroy (other.gameObject);
 
 			if (GameObject.FindWithTag ("LevelAnimalUnlock") == null) {
 				Variables.animalUnlock = false;
-				GameObject EvlAnimalCanvas = (GameObject)Instantiate (Resources.Load ("uGUIMenus/LevelAnimalUnlock"));
+				Instantiate (Resources.Load ("uGUIMenus/LevelAnimalUnlock"));
 				GameObject.FindWithTag ("lbl_LevelAnimalUnlock").GetComponent<Text>().text = "Stealth Power +1.\n Use stealth to silently kill preys.";
 			}
 		}
