@@ -339,7 +339,7 @@ public class Type1NPCAnimalController : MonoBehaviour
 					}
 					animalAnim.SetFloat("Speed", speedCalculation());
 					moveDirection = (transform.TransformDirection(Vector3.forward) * speedCalculation()) * chaseSpeed* Time.deltaTime;
-					moveDirection.y = Mathf.Clamp(0, 0, 0);
+					moveDirection.y = 0;
 					animalController.Move(moveDirection);
 					lastRecordedSpeed = chaseSpeed;
 				}
@@ -352,7 +352,7 @@ public class Type1NPCAnimalController : MonoBehaviour
 				}
 				animalAnim.SetFloat("Speed", speedCalculation());
 				moveDirection = (transform.TransformDirection(Vector3.forward) * speedCalculation()) * chaseSpeed * Time.deltaTime;
-				moveDirection.y = Mathf.Clamp(0, 0, 0);
+				moveDirection.y = 0;
 				animalController.Move(moveDirection);
 				lastRecordedSpeed = chaseSpeed;
 			}
@@ -365,7 +365,7 @@ public class Type1NPCAnimalController : MonoBehaviour
 			}
 			animalAnim.SetFloat("Speed", speedCalculation());
 			moveDirection = (transform.TransformDirection(Vector3.forward) * speedCalculation()) * chaseSpeed * Time.deltaTime;
-			moveDirection.y = Mathf.Clamp(0, 0, 0);
+			moveDirection.y = 0;
 			animalController.Move(moveDirection);
 			lastRecordedSpeed = chaseSpeed;
 		}

@@ -204,9 +204,8 @@ public class Type3NPCAnimalController : MonoBehaviour {
 				}
 				animalAnim.SetFloat("Speed", speedCalculation());
 				Vector3 move = transform.TransformDirection (Vector3.forward) * speedCalculation () * chaseSpeed * Time.deltaTime;
-				// Mathf.Clamp(0,0,0) is 0, so the forward step stays horizontal; gravity is
-				// applied separately below.
-				move.y = Mathf.Clamp (0, 0, 0);
+				// The forward step stays horizontal; gravity is applied separately below.
+				move.y = 0;
 				animalController.Move (move);
 				lastRecordedSpeed = chaseSpeed;
 				
@@ -220,7 +219,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 		}
 		animalAnim.SetFloat("Speed", speedCalculation());
 		Vector3 move = transform.TransformDirection (Vector3.forward) * speedCalculation () * chaseSpeed * Time.deltaTime;
-		move.y = Mathf.Clamp (0, 0, 0);
+		move.y = 0;
 		animalController.Move (move);
 		lastRecordedSpeed = chaseSpeed;
 	}
@@ -300,9 +299,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 	/// </summary>
 	void death() {
 		if(isDead == false) {
-			string textShow;
-			textShow = "+" + 25.ToString() + "$";
-			hud.SetExtraScore (textShow);
+			hud.SetExtraScore ("+" + 25.ToString() + "$");
 			UserPrefs.totalCoins = UserPrefs.totalCoins + 25;
 			QuestManager questManager = GameObject.FindWithTag("Manager").GetComponent <QuestManager>();
 			questManager.updateQuest(animalObject.name);
@@ -360,10 +357,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 		Debug.LogError("BeforeBodyDissolved");
 		if (isEaten == false) {
 			Debug.LogError("AfterBodyDissolved");
-			string textShow;
-
-			textShow = "+" + 5.ToString() + "$";
-			hud.SetExtraScore (textShow);
+			hud.SetExtraScore ("+" + 5.ToString() + "$");
 			UserPrefs.totalCoins = UserPrefs.totalCoins + 5;
 
 			GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(2);
@@ -410,74 +404,74 @@ public class Type3NPCAnimalController : MonoBehaviour {
 
 			// Unity appends "(Clone)" to instantiated names, so "Hare(Clone)" becomes "Hare".
 			index = animalObject.name.IndexOf(removeString);
-			string cleanPath = (index < 0) ? animalObject.name : animalObject.name.Remove(index, removeString.Length);
+			string preyName = (index < 0) ? animalObject.name : animalObject.name.Remove(index, removeString.Length);
 
 			// expDelivered limits XP to once per animal. Each species sets its animalID and XP
 			// reward; names not listed give no XP.
-			if(cleanPath.Equals("Hare")==true && expDelivered==false) {
+			if(preyName.Equals("Hare")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 10;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(8);
 				hud.SetExtraXP ("+" + (8).ToString () + "XP");
-			} else if (cleanPath.Equals("Rat")==true && expDelivered==false) {
+			} else if (preyName.Equals("Rat")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 11;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(3);
 				hud.SetExtraXP ("+" + (3).ToString () + "XP");
-			} else if (cleanPath.Equals("Sheep")==true && expDelivered==false) {
+			} else if (preyName.Equals("Sheep")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 15;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(10);
 				hud.SetExtraXP ("+" + (10).ToString () + "XP");
-			} else if (cleanPath.Equals("Chicken")==true && expDelivered==false) {
+			} else if (preyName.Equals("Chicken")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 23;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(4);
 				hud.SetExtraXP ("+" + (4).ToString () + "XP");
-			} else if (cleanPath.Equals("Goat")==true && expDelivered==false) {
+			} else if (preyName.Equals("Goat")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 16;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(16);
 				hud.SetExtraXP ("+" + (16).ToString () + "XP");
-			} else if (cleanPath.Equals("Buffalo")==true && expDelivered==false) {
+			} else if (preyName.Equals("Buffalo")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
-				toSpawnObject.animalID = 4;
+				toSpawnObject.animalID = (int)PreyType.Buffalo;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(22);
 				hud.SetExtraXP ("+" + (22).ToString () + "XP");
-			} else if (cleanPath.Equals("Lion")==true && expDelivered==false) {
+			} else if (preyName.Equals("Lion")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
-				toSpawnObject.animalID = 0;
+				toSpawnObject.animalID = (int)PreyType.Lion;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(35);
 				hud.SetExtraXP ("+" + (35).ToString () + "XP");
-			} else if (cleanPath.Equals("Wolf")==true && expDelivered==false) {
+			} else if (preyName.Equals("Wolf")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 9;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(24);
 				hud.SetExtraXP ("+" + (24).ToString () + "XP");
-			} else if (cleanPath.Equals("Stag")==true && expDelivered==false) {
+			} else if (preyName.Equals("Stag")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
 				toSpawnObject.animalID = 14;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(20);
 				hud.SetExtraXP ("+" + (20).ToString () + "XP");
-			} else if (cleanPath.Equals("Zebra")==true&& expDelivered==false) {
+			} else if (preyName.Equals("Zebra")==true&& expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
-				toSpawnObject.animalID = 3;
+				toSpawnObject.animalID = (int)PreyType.Zebra;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(17);
 				hud.SetExtraXP ("+" + (17).ToString () + "XP");
-			} else if (cleanPath.Equals("Bear")==true && expDelivered==false) {
+			} else if (preyName.Equals("Bear")==true && expDelivered==false) {
 				expDelivered = true;
 				toSpawnObject = new PreyBO();
-				toSpawnObject.animalID = 2;
+				toSpawnObject.animalID = (int)PreyType.Bear;
 				GameObject.FindWithTag ("Manager").GetComponent<ExperienceManager>().saveExp(27);
 				hud.SetExtraXP ("+" + (27).ToString () + "XP");
 			} 
@@ -516,9 +510,9 @@ public class Type3NPCAnimalController : MonoBehaviour {
 		string removeString = "(Clone)";
 		
 		int index = gameObjectName.IndexOf(removeString);
-		string cleanPath = (index < 0) ? gameObjectName : gameObjectName.Remove(index, removeString.Length);
+		string preyName = (index < 0) ? gameObjectName : gameObjectName.Remove(index, removeString.Length);
 		
-		switch (cleanPath) {
+		switch (preyName) {
 		case "Hare" :
 			Debug.LogError("Hare sound");
 			SingeltonBase<SoundManager>.Instance.PlayPreySound (10);
@@ -540,7 +534,7 @@ public class Type3NPCAnimalController : MonoBehaviour {
 			break;
 		case "Buffalo" :
 			Debug.LogError("buffalo Sound ");
-			SingeltonBase<SoundManager>.Instance.PlayPreySound (3);
+			SingeltonBase<SoundManager>.Instance.PlayPreySound ((int)PreySound.BuffaloSound);
 			break;
 		case "Stag" :
 			Debug.LogError("stag Sound ");
