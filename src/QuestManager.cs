@@ -9,7 +9,7 @@ using System.Linq;
 /// </summary>
 public class QuestManager : MonoBehaviour
 {
-	public List<string>[] questInfo = new List<string>[20];
+	public List<string>[] questInfo = new List<string>[Constants.totalQuests];
 	private List<string> selectedQuest;
 	public GameObject[] snatchQuestSpawnLocArr;
 	public GameObject[] cageQuestSpawnLocArr;
@@ -21,7 +21,7 @@ public class QuestManager : MonoBehaviour
 	{
 		// Every slot must be filled before setQuestCount, which indexes questInfo by the saved
 		// quest number.
-		for (int i=0; i<20; i++) {
+		for (int i=0; i<Constants.totalQuests; i++) {
 			questInfo [i] = new List<string> ();
 			loadQuest (i);
 		}
@@ -214,7 +214,7 @@ public class QuestManager : MonoBehaviour
 			UserPrefs.Save ();
 
 			// After the last of the 20 quests, the cycle wraps back to quest 0.
-			if (ExperienceManager.currentQuest >= 20) {
+			if (ExperienceManager.currentQuest >= Constants.totalQuests) {
 
 				resetGameQuests ();
 			}
@@ -241,7 +241,7 @@ public class QuestManager : MonoBehaviour
 				foreach (GameObject go in temp) {
 					// Destroys the parent, so each "DeadAnimal" object must have a parent
 					// transform.
-					Destroy ((go.transform.parent).gameObject);
+					Destroy (go.transform.parent.gameObject);
 				}
 			}
 		}
@@ -269,7 +269,7 @@ public class QuestManager : MonoBehaviour
 			GameObject[] temp = GameObject.FindGameObjectsWithTag ("Cage");
 			if (temp.Length > 0) {
 				foreach (GameObject go in temp) {
-					Destroy ((go.transform).gameObject);
+					Destroy (go);
 				}
 			}
 

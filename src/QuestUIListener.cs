@@ -167,17 +167,17 @@ public class QuestUIListener : MonoBehaviour {
 		qdpanel_specialQuest.alpha = 0;
 		
 		// currentQuest is zero-based; for example 0 shows "Quest: 1 / total".
-		int r = ExperienceManager.currentQuest + 1;
+		int questNumber = ExperienceManager.currentQuest + 1;
 		
-		lbl_questNumber.GetComponent<Text>().text  = "Quest: " + (r).ToString() + " / " + Constants.totalQuests;
-		qdlbl_questNumber.GetComponent<Text>().text  = "Quest: " + (r).ToString() + " / " + Constants.totalQuests;
+		lbl_questNumber.GetComponent<Text>().text  = "Quest: " + questNumber.ToString() + " / " + Constants.totalQuests;
+		qdlbl_questNumber.GetComponent<Text>().text  = "Quest: " + questNumber.ToString() + " / " + Constants.totalQuests;
 		
 		// XP is 10 per quest number and coins are 25 plus 25 per index, so quest index 4 gives 50
 		// XP and 125 coins. setCountsToDefaults repeats this same formula and must be kept in
 		// step.
-		int re = 10 * (ExperienceManager.currentQuest + 1);
-		lbl_reward.GetComponent<Text>().text  = "Reward:  " + (re) + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
-		qdlbl_reward.GetComponent<Text>().text  = "Reward:  " + (re) + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
+		int rewardXP = 10 * (ExperienceManager.currentQuest + 1);
+		lbl_reward.GetComponent<Text>().text  = "Reward:  " + rewardXP + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
+		qdlbl_reward.GetComponent<Text>().text  = "Reward:  " + rewardXP + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
 		
 		setUIComponents();
 	}
@@ -556,12 +556,12 @@ public class QuestUIListener : MonoBehaviour {
 	/// </summary>
 	public void setCountsToDefaults(){
 
-		int re = 10 * (ExperienceManager.currentQuest + 1);
-		lbl_reward.GetComponent<Text>().text  = "Reward:  " + (re) + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
-		qdlbl_reward.GetComponent<Text>().text  = "Reward:  " + (re) + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
-		int r = ExperienceManager.currentQuest + 1;
-		lbl_questNumber.GetComponent<Text>().text  = "Quest: " + (r).ToString() + " / " + Constants.totalQuests;
-		qdlbl_questNumber.GetComponent<Text>().text  = "Quest: " + (r).ToString() + " / " + Constants.totalQuests;
+		int rewardXP = 10 * (ExperienceManager.currentQuest + 1);
+		lbl_reward.GetComponent<Text>().text  = "Reward:  " + rewardXP + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
+		qdlbl_reward.GetComponent<Text>().text  = "Reward:  " + rewardXP + " XP \nCoins:  " + (25 + (25 * ExperienceManager.currentQuest)).ToString() + " coins";
+		int questNumber = ExperienceManager.currentQuest + 1;
+		lbl_questNumber.GetComponent<Text>().text  = "Quest: " + questNumber.ToString() + " / " + Constants.totalQuests;
+		qdlbl_questNumber.GetComponent<Text>().text  = "Quest: " + questNumber.ToString() + " / " + Constants.totalQuests;
 
 		// jungle start
 		ratCount = 0;

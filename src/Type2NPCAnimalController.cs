@@ -303,7 +303,7 @@ public class Type2NPCAnimalController : MonoBehaviour
 		lookAtPlayer(attackTurnSpeed);
 		// The animator flag stops the attack from restarting while the attack animation is already
 		// set. isAttack is never set in this class.
-		if (animalAnim.GetBool ("IsAttack") == false && !isAttack && !isAttack) {//launch attack
+		if (animalAnim.GetBool ("IsAttack") == false && !isAttack) {//launch attack
 			attackAnimation ();
 		}
 	}
