@@ -121,13 +121,13 @@ public class RadarNew : MonoBehaviour {
 
 	public float radarMaxDistance; // max distance the radar can reach
 
-	private GameObject[] gos1;
+	private GameObject[] type1Animals;
 
-	private GameObject[] gos2;
+	private GameObject[] type2Animals;
 
-	private GameObject[] gos3;
+	private GameObject[] type3Animals;
 
-	private GameObject[] gos4;
+	private GameObject[] civilians;
 
 	private bool searchFlag;
 
@@ -189,46 +189,46 @@ public class RadarNew : MonoBehaviour {
 	void DrawBlipsForCivilians(string tagName)
 	{
 		if (searchFlag) {// refresh once per trigger of 
-			gos4 = GameObject.FindGameObjectsWithTag (tagName); // search once
-			for (int i = 0; i < gos4.Length; i++) {
-				index = (gos4 [i].name).IndexOf (removeString);
+			civilians = GameObject.FindGameObjectsWithTag (tagName); // search once
+			for (int i = 0; i < civilians.Length; i++) {
+				index = (civilians [i].name).IndexOf (removeString);
 				// The object is renamed in the scene, so later lookups by name see it without
 				// "(Clone)".
-				gos4 [i].name = (index < 0) ? gos4 [i].name : (gos4 [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
+				civilians [i].name = (index < 0) ? civilians [i].name : (civilians [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
 			}
 		}
 		// The arrays stay empty until the first search runs. Objects destroyed after that search
 		// stay in the cached array until the next one.
-		for(int i = 0; i < gos4.Length; i++){
-			if(gos4[i].gameObject != null && gos4 [i].name.Equals ("Civilian01_ArrowAttack"))
+		for(int i = 0; i < civilians.Length; i++){
+			if(civilians[i].gameObject != null && civilians [i].name.Equals ("Civilian01_ArrowAttack"))
 			{
 
-				drawBlip (gos4[i], blipCivilian01);
+				drawBlip (civilians[i], blipCivilian01);
 
-			}else if(gos4[i].gameObject != null && gos4 [i].name.Equals ("Civilian01_StoneAttack"))
-			{
-			
-				drawBlip (gos4[i], blipCivilian01);
-
-			}else if(gos4[i].gameObject != null && gos4 [i].name.Equals ("Civilian02_ArrowAttack"))
+			}else if(civilians[i].gameObject != null && civilians [i].name.Equals ("Civilian01_StoneAttack"))
 			{
 			
-				drawBlip (gos4[i], blipCivilian02);
+				drawBlip (civilians[i], blipCivilian01);
 
-			}else if(gos4[i].gameObject != null && gos4 [i].name.Equals ("Civilian02_StoneAttack"))
+			}else if(civilians[i].gameObject != null && civilians [i].name.Equals ("Civilian02_ArrowAttack"))
 			{
 			
-				drawBlip (gos4[i], blipCivilian02);
+				drawBlip (civilians[i], blipCivilian02);
 
-			}else if(gos4[i].gameObject != null && gos4 [i].name.Equals ("Woman_ArrowAttack"))
+			}else if(civilians[i].gameObject != null && civilians [i].name.Equals ("Civilian02_StoneAttack"))
+			{
+			
+				drawBlip (civilians[i], blipCivilian02);
+
+			}else if(civilians[i].gameObject != null && civilians [i].name.Equals ("Woman_ArrowAttack"))
 			{
 
-				drawBlip (gos4[i], blipWoman);
+				drawBlip (civilians[i], blipWoman);
 
-			}else if(gos4[i].gameObject != null && gos4 [i].name.Equals ("Woman_StoneAttack"))
+			}else if(civilians[i].gameObject != null && civilians [i].name.Equals ("Woman_StoneAttack"))
 			{
 
-				drawBlip (gos4[i], blipWoman);
+				drawBlip (civilians[i], blipWoman);
 
 			}
 		}
@@ -237,29 +237,29 @@ public class RadarNew : MonoBehaviour {
 	void DrawBlipsForType1 (string tagName)
 	{
 		if (searchFlag) {// refresh once per trigger of 
-			gos1 = GameObject.FindGameObjectsWithTag (tagName); // search once
-			for (int i = 0; i < gos1.Length; i++) {
-				index = (gos1 [i].name).IndexOf (removeString);
-				gos1 [i].name = (index < 0) ? gos1 [i].name : (gos1 [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
+			type1Animals = GameObject.FindGameObjectsWithTag (tagName); // search once
+			for (int i = 0; i < type1Animals.Length; i++) {
+				index = (type1Animals [i].name).IndexOf (removeString);
+				type1Animals [i].name = (index < 0) ? type1Animals [i].name : (type1Animals [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
 			}
 		}
-		for (int i = 0; i < gos1.Length; i++) {
+		for (int i = 0; i < type1Animals.Length; i++) {
 			// An animal destroyed since the last search is skipped, as the civilians' draw does.
-			if (gos1 [i] == null) continue;
-			if (gos1 [i].name.Equals ("Lion")) {
-				drawBlip (gos1 [i], blipLion);
-			} else if (gos1 [i].name.Equals ("Bear")) {
-				drawBlip (gos1 [i], blipBear);
-			} else if (gos1 [i].name.Equals ("Elephant")) {
-				drawBlip (gos1 [i], blipElephant);
-			} else if (gos1 [i].name.Equals ("Rhino")) {
-				drawBlip (gos1 [i], blipRhino);
-			} else if (gos1 [i].name.Equals ("Tyrannosaurus")) {
-				drawBlip (gos1 [i], blipTyrannosaurus);
-			} else if (gos1 [i].name.Equals ("Compsognathus")) {
-				drawBlip (gos1 [i], blipCompsognathus);
-			} else if (gos1 [i].name.Equals ("Sabertooth")) {
-				drawBlip (gos1 [i], blipSabertooth);
+			if (type1Animals [i] == null) continue;
+			if (type1Animals [i].name.Equals ("Lion")) {
+				drawBlip (type1Animals [i], blipLion);
+			} else if (type1Animals [i].name.Equals ("Bear")) {
+				drawBlip (type1Animals [i], blipBear);
+			} else if (type1Animals [i].name.Equals ("Elephant")) {
+				drawBlip (type1Animals [i], blipElephant);
+			} else if (type1Animals [i].name.Equals ("Rhino")) {
+				drawBlip (type1Animals [i], blipRhino);
+			} else if (type1Animals [i].name.Equals ("Tyrannosaurus")) {
+				drawBlip (type1Animals [i], blipTyrannosaurus);
+			} else if (type1Animals [i].name.Equals ("Compsognathus")) {
+				drawBlip (type1Animals [i], blipCompsognathus);
+			} else if (type1Animals [i].name.Equals ("Sabertooth")) {
+				drawBlip (type1Animals [i], blipSabertooth);
 
 			}
 		}
@@ -268,54 +268,54 @@ public class RadarNew : MonoBehaviour {
 	void DrawBlipsForType2 (string tagName)
 	{
 		if (searchFlag) { // refresh once per trigger of 
-			gos2 = GameObject.FindGameObjectsWithTag (tagName); // search once
-			for (int i = 0; i < gos2.Length; i++) {
-				index = (gos2 [i].name).IndexOf (removeString);
-				gos2 [i].name = (index < 0) ? gos2 [i].name : (gos2 [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
+			type2Animals = GameObject.FindGameObjectsWithTag (tagName); // search once
+			for (int i = 0; i < type2Animals.Length; i++) {
+				index = (type2Animals [i].name).IndexOf (removeString);
+				type2Animals [i].name = (index < 0) ? type2Animals [i].name : (type2Animals [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
 			}
 		}
-		for (int i = 0; i < gos2.Length; i++) {
-			if (gos2 [i] == null) continue;
-			if (gos2 [i].name.Equals ("Fox")) {
-				drawBlip (gos2 [i], blipFox);
-			} else if (gos2 [i].name.Equals ("Cow")) {
-				drawBlip (gos2 [i], blipCow);
-			} else if (gos2 [i].name.Equals ("Wolf")) {
-				drawBlip (gos2 [i], blipWolf);
-			} else if (gos2 [i].name.Equals ("Civilian01_StickAttack")) {
-				drawBlip (gos2 [i], blipCivilian01);
-			} else if (gos2 [i].name.Equals ("Civilian02_StickAttack")) {
-				drawBlip (gos2 [i], blipCivilian02);
-			} else if (gos2 [i].name.Equals ("Woman_StickAttack")) {
-				drawBlip (gos2 [i], blipWoman);
+		for (int i = 0; i < type2Animals.Length; i++) {
+			if (type2Animals [i] == null) continue;
+			if (type2Animals [i].name.Equals ("Fox")) {
+				drawBlip (type2Animals [i], blipFox);
+			} else if (type2Animals [i].name.Equals ("Cow")) {
+				drawBlip (type2Animals [i], blipCow);
+			} else if (type2Animals [i].name.Equals ("Wolf")) {
+				drawBlip (type2Animals [i], blipWolf);
+			} else if (type2Animals [i].name.Equals ("Civilian01_StickAttack")) {
+				drawBlip (type2Animals [i], blipCivilian01);
+			} else if (type2Animals [i].name.Equals ("Civilian02_StickAttack")) {
+				drawBlip (type2Animals [i], blipCivilian02);
+			} else if (type2Animals [i].name.Equals ("Woman_StickAttack")) {
+				drawBlip (type2Animals [i], blipWoman);
 			}
 		}
 	}
 	void DrawBlipsForType3 (string tagName)
 	{
 		if (searchFlag) { // refresh once per trigger of 
-			gos3 = GameObject.FindGameObjectsWithTag (tagName); // search once
-			for (int i = 0; i < gos3.Length; i++) {
-				index = (gos3 [i].name).IndexOf (removeString);
-				gos3 [i].name = (index < 0) ? gos3 [i].name : (gos3 [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
+			type3Animals = GameObject.FindGameObjectsWithTag (tagName); // search once
+			for (int i = 0; i < type3Animals.Length; i++) {
+				index = (type3Animals [i].name).IndexOf (removeString);
+				type3Animals [i].name = (index < 0) ? type3Animals [i].name : (type3Animals [i].name).Remove (index, removeString.Length); // *use this when more that one instances of a gameobject is present
 			}
 		}
-		for (int i = 0; i < gos3.Length; i++) {
-			if (gos3 [i] == null) continue;
-			if (gos3 [i].name.Equals ("Zebra")) {
-				drawBlip (gos3 [i], blipZebra);
-			} else if (gos3 [i].name.Equals ("Buffalo")) {
-				drawBlip (gos3 [i], blipBuffalo);
-			} else if (gos3 [i].name.Equals ("Stag")) {
-				drawBlip (gos3 [i], blipStag);
-			} else if (gos3 [i].name.Equals ("Chicken")) {
-				drawBlip (gos3 [i], blipChicken);
-			} else if (gos3 [i].name.Equals ("Goat")) {
-				drawBlip (gos3 [i], blipGoat);
-			} else if (gos3 [i].name.Equals ("Sheep")) {
-				drawBlip (gos3 [i], blipSheep);
-			} else if (gos3 [i].name.Equals ("Hare")) {
-				drawBlip (gos3 [i], blipHare);
+		for (int i = 0; i < type3Animals.Length; i++) {
+			if (type3Animals [i] == null) continue;
+			if (type3Animals [i].name.Equals ("Zebra")) {
+				drawBlip (type3Animals [i], blipZebra);
+			} else if (type3Animals [i].name.Equals ("Buffalo")) {
+				drawBlip (type3Animals [i], blipBuffalo);
+			} else if (type3Animals [i].name.Equals ("Stag")) {
+				drawBlip (type3Animals [i], blipStag);
+			} else if (type3Animals [i].name.Equals ("Chicken")) {
+				drawBlip (type3Animals [i], blipChicken);
+			} else if (type3Animals [i].name.Equals ("Goat")) {
+				drawBlip (type3Animals [i], blipGoat);
+			} else if (type3Animals [i].name.Equals ("Sheep")) {
+				drawBlip (type3Animals [i], blipSheep);
+			} else if (type3Animals [i].name.Equals ("Hare")) {
+				drawBlip (type3Animals [i], blipHare);
 			} 
 		}
 	}
