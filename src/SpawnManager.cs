@@ -119,18 +119,18 @@ public class SpawnManager : MonoBehaviour {
 
 		// IDs do not follow field order: 17 is Tyrannosaurus and 18 is compsognathus. IDs 25 to 33
 		// are villagers in groups of three: arrow, stick, stone.
-		if(animal.animalID == 0){
+		if(animal.animalID == (int)PreyType.Lion){
 			Instantiate(lion,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 1){
+		else if(animal.animalID == (int)PreyType.Lioness){
 		}
-		else if(animal.animalID == 2){
+		else if(animal.animalID == (int)PreyType.Bear){
 			Instantiate(bear,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 3){
+		else if(animal.animalID == (int)PreyType.Zebra){
 			Instantiate(zebra,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 4){
+		else if(animal.animalID == (int)PreyType.Buffalo){
 			Instantiate(buffalo,animal.animalPosition,animal.animalRotation);
 		}
 		else if(animal.animalID == 5){
@@ -151,10 +151,10 @@ public class SpawnManager : MonoBehaviour {
 
 		else if(animal.animalID == 11){
 		}
-		else if(animal.animalID == 12){
+		else if(animal.animalID == (int)PreyType.Rhino){
 			Instantiate(rhino,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 13){
+		else if(animal.animalID == (int)PreyType.Elephant){
 			Instantiate(elephant,animal.animalPosition,animal.animalRotation);
 		}
 		else if(animal.animalID == 14){
@@ -166,22 +166,22 @@ public class SpawnManager : MonoBehaviour {
 		else if(animal.animalID == 16){
 			Instantiate(goat,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 17){
+		else if(animal.animalID == (int)PreyType.Tyrannosaurus){
 			Instantiate(Tyrannosaurus,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 18){
+		else if(animal.animalID == (int)PreyType.Compsognathus){
 			Instantiate(compsognathus,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 19){
+		else if(animal.animalID == (int)PreyType.Diplodocus){
 			Instantiate(diplodocus,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 20){
+		else if(animal.animalID == (int)PreyType.Parasaurolophus){
 			Instantiate(parasaurolophus,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 21){
+		else if(animal.animalID == (int)PreyType.Stegosaurus){
 			Instantiate(stegosaurus,animal.animalPosition,animal.animalRotation);
 		}
-		else if(animal.animalID == 22){
+		else if(animal.animalID == (int)PreyType.Sabertooth){
 			Instantiate(sabertooth,animal.animalPosition,animal.animalRotation);
 		}
 		else if(animal.animalID == 23){
@@ -264,11 +264,11 @@ public class SpawnManager : MonoBehaviour {
 	/// save.
 	/// </summary>
 	public void savePowerUpTransform(PowerUpBO power){
-		PowerUpBO newAnimal =  new PowerUpBO();
-		newAnimal.powerUpID = power.powerUpID;
-		newAnimal.powerUpPosition = power.powerUpPosition;
-		newAnimal.powerUpRotation = power.powerUpRotation;
-		powerUpSpawnPool.Enqueue(newAnimal);
+		PowerUpBO newPowerUp =  new PowerUpBO();
+		newPowerUp.powerUpID = power.powerUpID;
+		newPowerUp.powerUpPosition = power.powerUpPosition;
+		newPowerUp.powerUpRotation = power.powerUpRotation;
+		powerUpSpawnPool.Enqueue(newPowerUp);
 		// The string must match PowerUpSpawnCheck exactly.
 		Invoke("PowerUpSpawnCheck",powerUpSpawnInterval);
 	}
