@@ -128,7 +128,7 @@ public static class Program {
 	public static string Show () {
 		var lines = new System.Collections.Generic.List<string> ();
 		var live = Engine.SceneObjects.Where (o => o.activeInHierarchy).ToList ();
-		lines.Add ("time " + F (Time.time));
+		lines.Add ("time " + Format (Time.time));
 		foreach (GameObject o in live) {
 			Text text = o.GetComponent<Text> ();
 			if (text != null && !string.IsNullOrEmpty (text.text)) {
@@ -136,11 +136,11 @@ public static class Program {
 			}
 			CanvasGroup group = o.GetComponent<CanvasGroup> ();
 			if (group != null) {
-				lines.Add ("panel " + o.name + " alpha " + F (group.alpha));
+				lines.Add ("panel " + o.name + " alpha " + Format (group.alpha));
 			}
 			Image image = o.GetComponent<Image> ();
 			if (image != null) {
-				lines.Add ("image " + o.name + (image.sprite != null ? " sprite " + image.sprite.name : "") + " fill " + F (image.fillAmount));
+				lines.Add ("image " + o.name + (image.sprite != null ? " sprite " + image.sprite.name : "") + " fill " + Format (image.fillAmount));
 			}
 			if (o.name.StartsWith ("btn_") || o.name.EndsWith ("Btn") || o.name == "removAds") {
 				lines.Add ("button " + o.name);
@@ -150,21 +150,21 @@ public static class Program {
 			}
 			Slider slider = o.GetComponent<Slider> ();
 			if (slider != null) {
-				lines.Add ("bar   " + o.transform.parent.name + " health " + F (slider.value));
+				lines.Add ("bar   " + o.transform.parent.name + " health " + Format (slider.value));
 			}
 			if (o.tag == "Player" || o.tag.EndsWith ("Animal") || o.tag == "CivilianAttack" || o.tag.StartsWith ("SupportPlayer")
 				|| shownTags.Contains (o.tag) || o.GetComponent<DestroyPaticles> () != null) {
 				Vector3 p = o.transform.position;
-				lines.Add ("where " + o.name + " (" + F (p.x) + ", " + F (p.z) + ") facing " + F (o.transform.eulerAngles.y));
+				lines.Add ("where " + o.name + " (" + Format (p.x) + ", " + Format (p.z) + ") facing " + Format (o.transform.eulerAngles.y));
 			}
 		}
-		lines.Add ("radar " + string.Join (", ", Engine.Draws.Select (d => d.Value.name + " at (" + F (d.Key.x) + ", " + F (d.Key.y) + ")")));
+		lines.Add ("radar " + string.Join (", ", Engine.Draws.Select (d => d.Value.name + " at (" + Format (d.Key.x) + ", " + Format (d.Key.y) + ")")));
 		lines.AddRange (Engine.Log.Skip (logShown).Select (l => "log   " + l));
 		logShown = Engine.Log.Count;
 		return string.Join (Environment.NewLine, lines);
 	}
 
-	static string F (float value) {
+	static string Format (float value) {
 		return value.ToString ("0.##", CultureInfo.InvariantCulture);
 	}
 }
